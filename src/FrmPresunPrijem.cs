@@ -8,7 +8,7 @@ using System.Globalization;
 using DevTerminal.Library;
 using Scanner.InterfaceDevice;
 using CallWebServicesProject;
-using ELLEMEX.WindowsCE.Interop;
+using NERO.WindowsCE.Interop;
 
 
 namespace DevDlgPridelio

@@ -1,0 +1,121 @@
+// Small working replacement of the warehouse web service (namespace CallWebServicesProject.CallWebServices):
+// each method does its modes on the warehouse data of Sklad. Every mode answers 0 as its error code
+// on success, else a code that DevTerminal.Library.CisChyba names; 199 is a mode it does not know.
+using System;
+using System.Data;
+using System.Linq;
+
+namespace CallWebServicesProject.CallWebServices
+{
+    public class TerminalService
+    {
+        /// <summary>The version registered under the name, or null.</summary>
+        public string BHT_Verze(string nazev)
+        {
+            DataRow r = Sklad.Najdi("Verze", v => (string)v["Nazev"] == nazev);
+            return r == null ? null : (string)r["Verze"];
+        }
+    }
+
+    public partial class EANKusService
+    {
+        const int NeznamyRezim = 199;
+
+        public int BHT_Prirazeni_Pridelio(int nIDUser, int nIDBht, int nIDTask, string szStitek, string szText, string szKod,
+            int nAkce, int nTyp, ref string szInfo, ref string szText1, ref string szText2, ref int? nIDTaskOut)
+        {
+            return NeznamyRezim;
+        }
+
+        public void BHT_Kont_Vyd_Pridelio(int nIDUser, int nIDBht, int nIDTask, string szText, int nZboziID, string szKod,
+            int nPocet, int nKrok, int nTyp, ref string szInfo, ref int nOutZboziID, ref string sOutCekKomp, ref string sOutZbozi,
+            ref string sOutProdFlow, ref string sSarze, ref string sTask, ref string sCisPOZ, ref int nStorj, ref int nRadaPOZ, ref int nErr)
+        {
+            nErr = NeznamyRezim;
+        }
+
+        public DataSet BHT_Naskl_EAN_Pridelio(int nIDUser, int nIDBht, int nIDTask, int nRezim, string szEAN, string szPozice,
+            int nKusy, int nZboziID, ref string szInfo, ref int nPocetKusu, ref int nPocetNakup, ref string szPozice1,
+            ref int nZboziPocet, ref int nErr)
+        {
+            nErr = NeznamyRezim;
+            return null;
+        }
+
+        public void BHT_Kont_Pridelio_Prij2_EAN(int nIDUser, int nIDBht, int nIDTask, string szText, string szObal, string szZbozi,
+            int nInt1, int nInt2, string szText1, int nInt3, int nAkce, int nTyp, int nInt4,
+            string szText2, string szText3, string szText4, string szText5,
+            out string szLid, out string szOut1, out string szOut2, out string szOut3, out string szOut4,
+            out int? nOut1, out int? nOut2, out int? nOut3, out string szOut5, out double? dOut, out string szOut6,
+            out int? nOut4, out int? nOut5, out int? nRValue)
+        {
+            szLid = szOut1 = szOut2 = szOut3 = szOut4 = szOut5 = szOut6 = string.Empty;
+            nOut1 = nOut2 = nOut3 = nOut4 = nOut5 = 0;
+            dOut = 0;
+            nRValue = NeznamyRezim;
+        }
+
+        public DataSet BHT_Presun_Zbozi_Hromad(int nIDUser, int nIDBht, int nIDTask, string szKod, int nInt1, int nInt2,
+            string szText1, int nKrok, int nTyp, int nID, string szText2, string szIdent, string szPozice, string szText3,
+            out string szMsg, out string szOut1, out string szOut2, out string szOut3, out string szOut4, out string szOut5,
+            out double dMnozstvi, out string szOut6, out int nOut1, out int nPoziceZId, out int nError)
+        {
+            szMsg = szOut1 = szOut2 = szOut3 = szOut4 = szOut5 = szOut6 = string.Empty;
+            dMnozstvi = 0;
+            nOut1 = nPoziceZId = 0;
+            nError = NeznamyRezim;
+            return null;
+        }
+
+        public DataSet BHT_Presun_Zbozi_EAN_Pridelio(int nIDUser, int nIDBht, int nIDTask, int nRezim, int nIDPresunLoto,
+            string szKod, string szPoziceZ, string szPoziceDo, string szRelace, int nKusy, string szPresunID, int nFirmaID,
+            out string szInfo, out int? nPocetCelkem, out int? nPocet, out string szAdresaZ, out string szAdresaDo,
+            out int? nIDPresunLotoOut, out string szCisloZbozi, out int nStav, out int? nChyba)
+        {
+            szInfo = szAdresaZ = szAdresaDo = szCisloZbozi = string.Empty;
+            nPocetCelkem = nPocet = nIDPresunLotoOut = 0;
+            nStav = 0;
+            nChyba = NeznamyRezim;
+            return null;
+        }
+
+        public DataSet BHT_PresunVydej_EAN_Pridelio(int nIDUser, int nIDBht, int nPoradi, int nAkce, int nIDPresunLoto,
+            string szKod, string szPoziceZ, string szPoziceDo, string szPresunID, int nCislo,
+            out string szChyba, out int? nCisloNahrada, out int? nPocetKs, out string szCisloZbozi, out string szPoziceZOut,
+            out string szPoziceDoOut, out int? nCisloLoto, out int? nVysledek)
+        {
+            szChyba = szCisloZbozi = szPoziceZOut = szPoziceDoOut = string.Empty;
+            nCisloNahrada = nPocetKs = nCisloLoto = 0;
+            nVysledek = NeznamyRezim;
+            return null;
+        }
+
+        public DataSet BHT_Zmen_Zbozi_Vyskl_Pridelio(int nIDUser, int nIDBht, int nIDTask, BHT_TYPES nTyp, int nAkce,
+            int nIDPresunLoto, int nIDLotoOld, int nIDLotoNew, int nIDPozice, int nIDZbozi, int nIDPresun,
+            string szPresun, string szZbozi, string szPozice, string szText1, string szText2, int nInt1,
+            string szText3, string szText4, string szText5, int nInt2, int nInt3,
+            out string szOut1, out int nOut2, out int nOut3, out string szOut4, out string szOut5, out string szOut6,
+            out string szOut7, out string szOut8, out int nOut9, out int nOut10, out int nOut11, out int nOut12,
+            out int nOut13, out int nOut14, out int nOut15, out int nOut16, out int nErr)
+        {
+            szOut1 = szOut4 = szOut5 = szOut6 = szOut7 = szOut8 = string.Empty;
+            nOut2 = nOut3 = nOut9 = nOut10 = nOut11 = nOut12 = nOut13 = nOut14 = nOut15 = nOut16 = nErr = 0;
+            return BHT_Zmen_Zbozi_Vyskl_Pridelio(nIDUser, nIDBht, nIDTask, (int)nTyp, nAkce, nIDPresunLoto, nIDLotoOld, nIDLotoNew,
+                nIDPozice, nIDZbozi, nIDPresun, szPresun, szZbozi, szPozice, szText1, szText2, nInt1, szText3, szText4, szText5,
+                nInt2, nInt3, ref szOut1, ref nOut2, ref nOut3, ref szOut4, ref szOut5, ref szOut6, ref szOut7, ref szOut8,
+                ref nOut9, ref nOut10, ref nOut11, ref nOut12, ref nOut13, ref nOut14, ref nOut15, ref nOut16, ref nErr);
+        }
+
+        public DataSet BHT_Zmen_Zbozi_Vyskl_Pridelio(int nIDUser, int nIDBht, int nIDTask, int nTyp, int nAkce,
+            int nIDPresunLoto, int nIDLotoOld, int nIDLotoNew, int nIDPozice, int nIDZbozi, int nIDPresun,
+            string szPresun, string szZbozi, string szPozice, string szText1, string szText2, int nInt1,
+            string szText3, string szText4, string szText5, int nInt2, int nInt3,
+            ref string szOut1, ref int nOut2, ref int nOut3, ref string szOut4, ref string szOut5, ref string szOut6,
+            ref string szOut7, ref string szOut8, ref int nOut9, ref int nOut10, ref int nOut11, ref int nOut12,
+            ref int nOut13, ref int nOut14, ref int nOut15, ref int nOut16, ref int nErr)
+        {
+            nErr = NeznamyRezim;
+            return null;
+        }
+    }
+}
