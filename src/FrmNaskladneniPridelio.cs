@@ -379,11 +379,16 @@ namespace DevDlgPridelio
 
         private void btnStorno_Click(object sender, EventArgs e)
         {
+            tbxCisloZbozi.Text = string.Empty;
+            tbxPocetKs.Text = string.Empty;
+            tbxPozice.Text = string.Empty;
+            lblInfo.Text = string.Empty;
+            tbxCisloZbozi.Focus();
         }
 
         private void btnPrerusit_Click(object sender, EventArgs e)
         {
-
+            Close();
         }
 
         private void FrmNaskladneniPridelio_Closed(object sender, EventArgs e)

@@ -30,6 +30,10 @@ namespace DevDlgPridelio.Tests
         public void NactiSklad()
         {
             Sklad.Nacti(Path.Combine(TestContext.CurrentContext.TestDirectory, "TestData.xml"));
+            Zpravy.Clear();
+            Titulky.Clear();
+            Odpovedi.Clear();
+            _podrizene.Clear();
             _timer = new Timer { Interval = 50 };
             _timer.Tick += Obsluz;
             _timer.Start();
@@ -118,6 +122,21 @@ namespace DevDlgPridelio.Tests
         {
             Prvek<Button>(form, nazev).PerformClick();
             Application.DoEvents();
+        }
+
+        /// <summary>Taps the row of the list: it alone is selected.</summary>
+        protected static void Vyber(Form form, string seznam, int radek)
+        {
+            var list = Prvek<ListView>(form, seznam);
+            list.SelectedItems.Clear();
+            list.Items[radek].Selected = true;
+        }
+
+        /// <summary>The rows of the list as the user sees them, cells joined by spaces.</summary>
+        protected static string[] Radky(Form form, string seznam)
+        {
+            return Prvek<ListView>(form, seznam).Items.Cast<ListViewItem>()
+                .Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text))).ToArray();
         }
 
         /// <summary>Types the text into the box and presses Enter there.</summary>
