@@ -68,12 +68,6 @@ namespace CallWebServicesProject.CallWebServices
             return ds;
         }
 
-        public int BHT_Prirazeni_Pridelio(int nIDUser, int nIDBht, int nIDTask, string szStitek, string szText, string szKod,
-            int nAkce, int nTyp, ref string szInfo, ref string szText1, ref string szText2, ref int? nIDTaskOut)
-        {
-            return NeznamyRezim;
-        }
-
         public void BHT_Kont_Vyd_Pridelio(int nIDUser, int nIDBht, int nIDTask, string szText, int nZboziID, string szKod,
             int nPocet, int nKrok, int nTyp, ref string szInfo, ref int nOutZboziID, ref string sOutCekKomp, ref string sOutZbozi,
             ref string sOutProdFlow, ref string sSarze, ref string sTask, ref string sCisPOZ, ref int nStorj, ref int nRadaPOZ, ref int nErr)

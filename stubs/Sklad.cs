@@ -45,6 +45,11 @@ namespace CallWebServicesProject.CallWebServices
                 }
             }
             ds.ReadXml(path, XmlReadMode.IgnoreSchema);
+            foreach (DataTable table in ds.Tables)
+                foreach (DataRow row in table.Rows)
+                    foreach (DataColumn col in table.Columns)
+                        if (row.IsNull(col))
+                            row[col] = col.DefaultValue;
             Data = ds;
         }
 

@@ -62,7 +62,7 @@ namespace DevDlgPridelio.Tests
                 else if (f.Modal && f.Visible && _podrizene.TryGetValue(f.GetType(), out Action<Form> akce))
                 {
                     _podrizene.Remove(f.GetType());
-                    akce(f);
+                    f.BeginInvoke(akce, f);
                 }
             }
         }
