@@ -88,18 +88,6 @@ namespace CallWebServicesProject.CallWebServices
             nRValue = NeznamyRezim;
         }
 
-        public DataSet BHT_Presun_Zbozi_Hromad(int nIDUser, int nIDBht, int nIDTask, string szKod, int nInt1, int nInt2,
-            string szText1, int nKrok, int nTyp, int nID, string szText2, string szIdent, string szPozice, string szText3,
-            out string szMsg, out string szOut1, out string szOut2, out string szOut3, out string szOut4, out string szOut5,
-            out double dMnozstvi, out string szOut6, out int nOut1, out int nPoziceZId, out int nError)
-        {
-            szMsg = szOut1 = szOut2 = szOut3 = szOut4 = szOut5 = szOut6 = string.Empty;
-            dMnozstvi = 0;
-            nOut1 = nPoziceZId = 0;
-            nError = NeznamyRezim;
-            return null;
-        }
-
         public DataSet BHT_Presun_Zbozi_EAN_Pridelio(int nIDUser, int nIDBht, int nIDTask, int nRezim, int nIDPresunLoto,
             string szKod, string szPoziceZ, string szPoziceDo, string szRelace, int nKusy, string szPresunID, int nFirmaID,
             out string szInfo, out int? nPocetCelkem, out int? nPocet, out string szAdresaZ, out string szAdresaDo,
