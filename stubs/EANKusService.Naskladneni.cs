@@ -41,12 +41,18 @@ namespace CallWebServicesProject.CallWebServices
                         nove["Cislo"] = "L" + nove["ID"];
                     return null;
                 case 3:
-                    return Seznam(new[] { "ID", "Nazev", "Kusy" }, Sklad.T("Pozice").Rows.Cast<DataRow>()
-                        .Select(p => new object[] { p["ID"], p["Nazev"], KusyNaPozici(nZboziID, (int)p["ID"]) }));
+                    return SeznamPozic(nZboziID);
                 default:
                     nErr = NeznamyRezim;
                     return null;
             }
+        }
+
+        /// <summary>The positions [ID, Nazev, pieces of the goods there].</summary>
+        static DataSet SeznamPozic(int zboziId)
+        {
+            return Seznam(new[] { "ID", "Nazev", "Kusy" }, Sklad.T("Pozice").Rows.Cast<DataRow>()
+                .Select(p => new object[] { p["ID"], p["Nazev"], KusyNaPozici(zboziId, (int)p["ID"]) }));
         }
 
         static int CekaNaNaskladneni(int zboziId)

@@ -88,18 +88,6 @@ namespace CallWebServicesProject.CallWebServices
             nRValue = NeznamyRezim;
         }
 
-        public DataSet BHT_Presun_Zbozi_EAN_Pridelio(int nIDUser, int nIDBht, int nIDTask, int nRezim, int nIDPresunLoto,
-            string szKod, string szPoziceZ, string szPoziceDo, string szRelace, int nKusy, string szPresunID, int nFirmaID,
-            out string szInfo, out int? nPocetCelkem, out int? nPocet, out string szAdresaZ, out string szAdresaDo,
-            out int? nIDPresunLotoOut, out string szCisloZbozi, out int nStav, out int? nChyba)
-        {
-            szInfo = szAdresaZ = szAdresaDo = szCisloZbozi = string.Empty;
-            nPocetCelkem = nPocet = nIDPresunLotoOut = 0;
-            nStav = 0;
-            nChyba = NeznamyRezim;
-            return null;
-        }
-
         public DataSet BHT_PresunVydej_EAN_Pridelio(int nIDUser, int nIDBht, int nPoradi, int nAkce, int nIDPresunLoto,
             string szKod, string szPoziceZ, string szPoziceDo, string szPresunID, int nCislo,
             out string szChyba, out int? nCisloNahrada, out int? nPocetKs, out string szCisloZbozi, out string szPoziceZOut,
