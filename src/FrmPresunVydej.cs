@@ -301,7 +301,7 @@ namespace DevDlgPridelio
             //textbox pozice od
             else if (tbxPoziceZ.Focused == true)
             {
-                if (tbxPoziceZ.Text != e.ScannerCode)
+                if (tbxPoziceZ.Text == e.ScannerCode)
                 {
                     tbxCisloZbozi.Focus();
                 }
@@ -312,7 +312,7 @@ namespace DevDlgPridelio
             }
             else if (tbxPoziceDo.Focused == true)
             {
-                if (tbxPoziceDo.Text != e.ScannerCode)
+                if (tbxPoziceDo.Text == e.ScannerCode)
                 {
                     // The third argument here is PresunId, and the last one is the piece count
                     // parsed from the hidden tbxPocetKs. Empty or non-numeric text there throws,

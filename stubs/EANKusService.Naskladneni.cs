@@ -48,11 +48,12 @@ namespace CallWebServicesProject.CallWebServices
             }
         }
 
-        /// <summary>The positions [ID, Nazev, pieces of the goods there].</summary>
-        static DataSet SeznamPozic(int zboziId)
+        /// <summary>The positions [ID, Nazev, pieces of the goods there], or only those holding the goods.</summary>
+        static DataSet SeznamPozic(int zboziId, bool jenSKusy = false)
         {
             return Seznam(new[] { "ID", "Nazev", "Kusy" }, Sklad.T("Pozice").Rows.Cast<DataRow>()
-                .Select(p => new object[] { p["ID"], p["Nazev"], KusyNaPozici(zboziId, (int)p["ID"]) }));
+                .Select(p => new object[] { p["ID"], p["Nazev"], KusyNaPozici(zboziId, (int)p["ID"]) })
+                .Where(p => !jenSKusy || (int)p[2] > 0));
         }
 
         static int CekaNaNaskladneni(int zboziId)

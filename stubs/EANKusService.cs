@@ -88,17 +88,6 @@ namespace CallWebServicesProject.CallWebServices
             nRValue = NeznamyRezim;
         }
 
-        public DataSet BHT_PresunVydej_EAN_Pridelio(int nIDUser, int nIDBht, int nPoradi, int nAkce, int nIDPresunLoto,
-            string szKod, string szPoziceZ, string szPoziceDo, string szPresunID, int nCislo,
-            out string szChyba, out int? nCisloNahrada, out int? nPocetKs, out string szCisloZbozi, out string szPoziceZOut,
-            out string szPoziceDoOut, out int? nCisloLoto, out int? nVysledek)
-        {
-            szChyba = szCisloZbozi = szPoziceZOut = szPoziceDoOut = string.Empty;
-            nCisloNahrada = nPocetKs = nCisloLoto = 0;
-            nVysledek = NeznamyRezim;
-            return null;
-        }
-
         public DataSet BHT_Zmen_Zbozi_Vyskl_Pridelio(int nIDUser, int nIDBht, int nIDTask, BHT_TYPES nTyp, int nAkce,
             int nIDPresunLoto, int nIDLotoOld, int nIDLotoNew, int nIDPozice, int nIDZbozi, int nIDPresun,
             string szPresun, string szZbozi, string szPozice, string szText1, string szText2, int nInt1,
