@@ -103,17 +103,5 @@ namespace CallWebServicesProject.CallWebServices
                 nInt2, nInt3, ref szOut1, ref nOut2, ref nOut3, ref szOut4, ref szOut5, ref szOut6, ref szOut7, ref szOut8,
                 ref nOut9, ref nOut10, ref nOut11, ref nOut12, ref nOut13, ref nOut14, ref nOut15, ref nOut16, ref nErr);
         }
-
-        public DataSet BHT_Zmen_Zbozi_Vyskl_Pridelio(int nIDUser, int nIDBht, int nIDTask, int nTyp, int nAkce,
-            int nIDPresunLoto, int nIDLotoOld, int nIDLotoNew, int nIDPozice, int nIDZbozi, int nIDPresun,
-            string szPresun, string szZbozi, string szPozice, string szText1, string szText2, int nInt1,
-            string szText3, string szText4, string szText5, int nInt2, int nInt3,
-            ref string szOut1, ref int nOut2, ref int nOut3, ref string szOut4, ref string szOut5, ref string szOut6,
-            ref string szOut7, ref string szOut8, ref int nOut9, ref int nOut10, ref int nOut11, ref int nOut12,
-            ref int nOut13, ref int nOut14, ref int nOut15, ref int nOut16, ref int nErr)
-        {
-            nErr = NeznamyRezim;
-            return null;
-        }
     }
 }
