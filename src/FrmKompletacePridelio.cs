@@ -300,6 +300,7 @@ namespace DevDlgPridelio
 
         private void btnKonec_Click(object sender, EventArgs e)
         {
+            DialogResult = DialogResult.OK;
         }
 
 

@@ -16,7 +16,7 @@ namespace CallWebServicesProject.CallWebServices
         {
             DataRow doklad = nAkce == 1
                 ? Sklad.Najdi("Doklad", d => (string)d["Cislo"] == szKod)
-                : Sklad.Najdi("Doklad", d => (int)d["ID"] == nIDTask);
+                : DokladID(nIDTask);
             if (doklad == null)
                 return nAkce == 1 ? 104 : 119;
             int dokladId = (int)doklad["ID"];

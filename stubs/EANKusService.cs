@@ -22,6 +22,8 @@ namespace CallWebServicesProject.CallWebServices
     {
         const int NeznamyRezim = 199;
 
+        static DataRow DokladID(int id) { return Sklad.Najdi("Doklad", d => (int)d["ID"] == id); }
+
         static DataRow ZboziEAN(string ean) { return Sklad.Najdi("Zbozi", r => (string)r["EAN"] == ean); }
 
         static DataRow ZboziID(int id) { return Sklad.Najdi("Zbozi", r => (int)r["ID"] == id); }
@@ -66,26 +68,6 @@ namespace CallWebServicesProject.CallWebServices
             foreach (object[] r in radky)
                 t.Rows.Add(r);
             return ds;
-        }
-
-        public void BHT_Kont_Vyd_Pridelio(int nIDUser, int nIDBht, int nIDTask, string szText, int nZboziID, string szKod,
-            int nPocet, int nKrok, int nTyp, ref string szInfo, ref int nOutZboziID, ref string sOutCekKomp, ref string sOutZbozi,
-            ref string sOutProdFlow, ref string sSarze, ref string sTask, ref string sCisPOZ, ref int nStorj, ref int nRadaPOZ, ref int nErr)
-        {
-            nErr = NeznamyRezim;
-        }
-
-        public void BHT_Kont_Pridelio_Prij2_EAN(int nIDUser, int nIDBht, int nIDTask, string szText, string szObal, string szZbozi,
-            int nInt1, int nInt2, string szText1, int nInt3, int nAkce, int nTyp, int nInt4,
-            string szText2, string szText3, string szText4, string szText5,
-            out string szLid, out string szOut1, out string szOut2, out string szOut3, out string szOut4,
-            out int? nOut1, out int? nOut2, out int? nOut3, out string szOut5, out double? dOut, out string szOut6,
-            out int? nOut4, out int? nOut5, out int? nRValue)
-        {
-            szLid = szOut1 = szOut2 = szOut3 = szOut4 = szOut5 = szOut6 = string.Empty;
-            nOut1 = nOut2 = nOut3 = nOut4 = nOut5 = 0;
-            dOut = 0;
-            nRValue = NeznamyRezim;
         }
 
         public DataSet BHT_Zmen_Zbozi_Vyskl_Pridelio(int nIDUser, int nIDBht, int nIDTask, BHT_TYPES nTyp, int nAkce,

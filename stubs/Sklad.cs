@@ -18,7 +18,7 @@ namespace CallWebServicesProject.CallWebServices
             new[] { "PresunLoto", "ID", "PresunID", "LotoID", "ZboziID", "Kusy", "PoziceZID", "PoziceDoID", "TerminalID", "Stav" },
             new[] { "Terminal", "ID", "Nazev:s" },
             new[] { "Nakup", "ZboziID", "Kusy" },
-            new[] { "Doklad", "ID", "Cislo:s", "Stav" },
+            new[] { "Doklad", "ID", "Cislo:s", "Stav", "ObalID" },
             new[] { "Karton", "DokladID", "EAN:s", "Zkontrolovano" },
             new[] { "Obal", "ID", "DokladID", "Cislo:s", "Uzavren" },
             new[] { "ObalZbozi", "ObalID", "ZboziID", "Kusy", "Nacteno" },
