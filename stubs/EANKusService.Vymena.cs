@@ -6,6 +6,23 @@ namespace CallWebServicesProject.CallWebServices
 {
     public partial class EANKusService
     {
+        /// <summary>The VYMENAPRESUN workflow of FrmVymenaPresun: hands on to the int overload.</summary>
+        public DataSet BHT_Zmen_Zbozi_Vyskl_Pridelio(int nIDUser, int nIDBht, int nIDTask, BHT_TYPES nTyp, int nAkce,
+            int nIDPresunLoto, int nIDLotoOld, int nIDLotoNew, int nIDPozice, int nIDZbozi, int nIDPresun,
+            string szPresun, string szZbozi, string szPozice, string szText1, string szText2, int nInt1,
+            string szText3, string szText4, string szText5, int nInt2, int nInt3,
+            out string szOut1, out int nOut2, out int nOut3, out string szOut4, out string szOut5, out string szOut6,
+            out string szOut7, out string szOut8, out int nOut9, out int nOut10, out int nOut11, out int nOut12,
+            out int nOut13, out int nOut14, out int nOut15, out int nOut16, out int nErr)
+        {
+            szOut1 = szOut4 = szOut5 = szOut6 = szOut7 = szOut8 = string.Empty;
+            nOut2 = nOut3 = nOut9 = nOut10 = nOut11 = nOut12 = nOut13 = nOut14 = nOut15 = nOut16 = nErr = 0;
+            return BHT_Zmen_Zbozi_Vyskl_Pridelio(nIDUser, nIDBht, nIDTask, (int)nTyp, nAkce, nIDPresunLoto, nIDLotoOld, nIDLotoNew,
+                nIDPozice, nIDZbozi, nIDPresun, szPresun, szZbozi, szPozice, szText1, szText2, nInt1, szText3, szText4, szText5,
+                nInt2, nInt3, ref szOut1, ref nOut2, ref nOut3, ref szOut4, ref szOut5, ref szOut6, ref szOut7, ref szOut8,
+                ref nOut9, ref nOut10, ref nOut11, ref nOut12, ref nOut13, ref nOut14, ref nOut15, ref nOut16, ref nErr);
+        }
+
         /// <summary>
         /// Type/action 2/1: transfer numbered szPresun (info, its ID in output 14). 3/1: the open line of
         /// goods szZbozi in transfer nIDPresun (line, old lot, its position, goods). 5/2: the lots of goods

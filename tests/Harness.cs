@@ -154,5 +154,34 @@ namespace DevDlgPridelio.Tests
         {
             return Sklad.Najdi(tabulka, plati);
         }
+
+        protected static System.Data.DataRow RadekPresunu(int id) { return Radek("PresunLoto", r => (int)r["ID"] == id); }
+
+        /// <summary>Pieces of the goods on the position, over its lots there.</summary>
+        protected static int Kusy(int zboziId, int poziceId)
+        {
+            return Sklad.Vsechny("Loto", l => (int)l["ZboziID"] == zboziId && (int)l["PoziceID"] == poziceId).Sum(l => (int)l["Kusy"]);
+        }
+
+        /// <summary>Goods, pieces, source and target boxes of the transfer dialogs.</summary>
+        protected static string Formular(Form p)
+        {
+            return string.Join("|", new[] { "tbxCisloZbozi", "tbxPocetKs", "tbxPoziceZ", "tbxPoziceDo" }.Select(n => Text(p, n)));
+        }
+
+        /// <summary>Picks transfer PR1 in FrmFirmaPridelio (nTyp 1 receiving, 2 issue) and runs the steps in its child dialog.</summary>
+        protected FrmFirmaPridelio OtevriPresun<T>(int nTyp, Action<T> kroky) where T : Form
+        {
+            var f = Otevri(new FrmFirmaPridelio(), nTyp: nTyp);
+            VDialogu<T>(p =>
+            {
+                kroky(p);
+                if (p.DialogResult == DialogResult.None)
+                    p.Close();
+            });
+            Vyber(f, "lstFirma", 0);
+            Klikni(f, "btnOK");
+            return f;
+        }
     }
 }

@@ -8,12 +8,6 @@ namespace DevDlgPridelio.Tests
     /// <summary>Job 3: stocking with FrmNaskladneniPridelio and FrmSeznamPozic.</summary>
     public class NaskladneniTests : DialogTest
     {
-        static int Kusy(int zboziId, string pozice)
-        {
-            int poziceId = (int)Radek("Pozice", p => (string)p["Nazev"] == pozice)["ID"];
-            return Sklad.Vsechny("Loto", l => (int)l["ZboziID"] == zboziId && (int)l["PoziceID"] == poziceId).Sum(l => (int)l["Kusy"]);
-        }
-
         static int Ceka(int zboziId) { return (int)Radek("Nakup", n => (int)n["ZboziID"] == zboziId)["Kusy"]; }
 
         FrmNaskladneniPridelio NactiZbozi(string ean)
@@ -36,7 +30,7 @@ namespace DevDlgPridelio.Tests
             Skenuj("A1");
 
             Assert.That(Zpravy, Is.Empty);
-            Assert.That(Kusy(1, "A1"), Is.EqualTo(15));
+            Assert.That(Kusy(1, 1), Is.EqualTo(15));
             Assert.That(Ceka(1), Is.EqualTo(0));
             Assert.That(Text(f, "tbxCisloZbozi"), Is.Empty);
         }
@@ -61,7 +55,7 @@ namespace DevDlgPridelio.Tests
             Skenuj("A2");
 
             Assert.That(Zpravy, Is.EqualTo(new[] { "Špatná pozice!" }));
-            Assert.That(Kusy(1, "A2"), Is.EqualTo(0));
+            Assert.That(Kusy(1, 2), Is.EqualTo(0));
             Assert.That(Ceka(1), Is.EqualTo(5));
         }
 
@@ -80,7 +74,7 @@ namespace DevDlgPridelio.Tests
 
             Fokus(f, "tbxPozice");
             Skenuj("B2");
-            Assert.That(Kusy(1, "B2"), Is.EqualTo(5));
+            Assert.That(Kusy(1, 4), Is.EqualTo(5));
         }
 
         [Test]

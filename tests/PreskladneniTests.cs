@@ -8,11 +8,6 @@ namespace DevDlgPridelio.Tests
     /// <summary>Job 4: bulk move with FrmPreskladneni, FrmPrehledZbozi and FrmErrorPresun.</summary>
     public class PreskladneniTests : DialogTest
     {
-        static int Kusy(int zboziId, int poziceId)
-        {
-            return Sklad.Vsechny("Loto", l => (int)l["ZboziID"] == zboziId && (int)l["PoziceID"] == poziceId).Sum(l => (int)l["Kusy"]);
-        }
-
         /// <summary>Move P1: source position, the goods scanned one piece at a time, then the target.</summary>
         FrmPreskladneni Nacti(string zdroj, string cil, params string[] zbozi)
         {

@@ -9,32 +9,9 @@ namespace DevDlgPridelio.Tests
     /// <summary>Job 5: receiving a transfer with FrmFirmaPridelio (nTyp 1), FrmPresunPrijem, FrmSeznamPresunu and FrmSeznamPozic.</summary>
     public class PresunPrijemTests : DialogTest
     {
-        static int Kusy(int zboziId, int poziceId)
-        {
-            return Sklad.Vsechny("Loto", l => (int)l["ZboziID"] == zboziId && (int)l["PoziceID"] == poziceId).Sum(l => (int)l["Kusy"]);
-        }
-
-        static System.Data.DataRow Radek(int id) { return Radek("PresunLoto", r => (int)r["ID"] == id); }
-
-        /// <summary>Picks transfer PR1 in FrmFirmaPridelio and runs the test's steps in FrmPresunPrijem.</summary>
         FrmFirmaPridelio Prijem(Action<FrmPresunPrijem> kroky)
         {
-            var f = Otevri(new FrmFirmaPridelio(), nTyp: 1);
-            VDialogu<FrmPresunPrijem>(p =>
-            {
-                Fokus(p, "tbxCisloZbozi");
-                kroky(p);
-                if (p.DialogResult == DialogResult.None)
-                    p.Close();
-            });
-            Vyber(f, "lstFirma", 0);
-            Klikni(f, "btnOK");
-            return f;
-        }
-
-        static string Formular(Form p)
-        {
-            return string.Join("|", new[] { "tbxCisloZbozi", "tbxPocetKs", "tbxPoziceZ", "tbxPoziceDo" }.Select(n => Text(p, n)));
+            return OtevriPresun<FrmPresunPrijem>(1, p => { Fokus(p, "tbxCisloZbozi"); kroky(p); });
         }
 
         [Test]
@@ -65,7 +42,7 @@ namespace DevDlgPridelio.Tests
             Assert.That(Zpravy, Is.Empty);
             Assert.That(Kusy(1, 1), Is.EqualTo(6));
             Assert.That(Kusy(1, 3), Is.EqualTo(4));
-            Assert.That((int)Radek(1)["Stav"], Is.EqualTo(1));
+            Assert.That((int)RadekPresunu(1)["Stav"], Is.EqualTo(1));
             Assert.That(f.DialogResult, Is.EqualTo(DialogResult.OK));
         }
 
@@ -82,7 +59,7 @@ namespace DevDlgPridelio.Tests
             });
             Assert.That(Zpravy, Is.EqualTo(new[] { "Zboží není v přesunu.", "Špatná pozice!" }));
             Assert.That(Kusy(1, 1), Is.EqualTo(10));
-            Assert.That((int)Radek(1)["Stav"], Is.EqualTo(0));
+            Assert.That((int)RadekPresunu(1)["Stav"], Is.EqualTo(0));
         }
 
         [Test]
@@ -107,7 +84,7 @@ namespace DevDlgPridelio.Tests
             Assert.That(radky, Is.EqualTo(new[] { "1 Z1 4 A1 B1  0", "2 Z2 2 A2 B2 BHT 2 2", "3 Z4 3 B2 A1  0" }));
             Assert.That(Zpravy, Is.EqualTo(new[] { "Přesun je zpracovávan jinou čtečkou! Chcete ho převzít?", "Přesun je zpracovávan jinou čtečkou! Chcete ho převzít?" }));
             Assert.That(nacteno, Is.EqualTo("Z2|2|A2|B2"));
-            Assert.That((int)Radek(2)["TerminalID"], Is.EqualTo(1));
+            Assert.That((int)RadekPresunu(2)["TerminalID"], Is.EqualTo(1));
         }
 
         [Test]
@@ -125,7 +102,7 @@ namespace DevDlgPridelio.Tests
             });
             Assert.That(pozice, Is.EqualTo(new[] { "A1 10", "A2 0", "B1 0", "B2 0" }));
             Assert.That(Kusy(1, 4), Is.EqualTo(4));
-            Assert.That((int)Radek(1)["Stav"], Is.EqualTo(1));
+            Assert.That((int)RadekPresunu(1)["Stav"], Is.EqualTo(1));
         }
 
         [Test]
@@ -139,8 +116,8 @@ namespace DevDlgPridelio.Tests
                 Skenuj("A2");
             });
             Assert.That(Kusy(1, 2), Is.EqualTo(4));
-            Assert.That((int)Radek(1)["PoziceDoID"], Is.EqualTo(2));
-            Assert.That((int)Radek(1)["Stav"], Is.EqualTo(1));
+            Assert.That((int)RadekPresunu(1)["PoziceDoID"], Is.EqualTo(2));
+            Assert.That((int)RadekPresunu(1)["Stav"], Is.EqualTo(1));
         }
 
         [Test]
@@ -154,7 +131,7 @@ namespace DevDlgPridelio.Tests
                 Skenuj("1001");
                 Klikni(p, "btnDalsiZbozi");
                 poDalsim = Formular(p);
-                drzitel = (int)Radek(1)["TerminalID"];
+                drzitel = (int)RadekPresunu(1)["TerminalID"];
                 Fokus(p, "tbxCisloZbozi");
                 Skenuj("1004");
                 Klikni(p, "btnPrerusit");
@@ -162,8 +139,8 @@ namespace DevDlgPridelio.Tests
             });
             Assert.That(poDalsim, Is.EqualTo("|||"));
             Assert.That(drzitel, Is.EqualTo(0));
-            Assert.That((int)Radek(3)["TerminalID"], Is.EqualTo(0));
-            Assert.That((int)Radek(2)["TerminalID"], Is.EqualTo(2));
+            Assert.That((int)RadekPresunu(3)["TerminalID"], Is.EqualTo(0));
+            Assert.That((int)RadekPresunu(2)["TerminalID"], Is.EqualTo(2));
             Assert.That(vysledek, Is.EqualTo(DialogResult.Cancel));
         }
     }

@@ -9,32 +9,7 @@ namespace DevDlgPridelio.Tests
     /// <summary>Job 6: issuing a transfer with FrmFirmaPridelio (nTyp 2), FrmPresunVydej and FrmSeznamPozicProPresunVydej.</summary>
     public class PresunVydejTests : DialogTest
     {
-        static int Kusy(int zboziId, int poziceId)
-        {
-            return Sklad.Vsechny("Loto", l => (int)l["ZboziID"] == zboziId && (int)l["PoziceID"] == poziceId).Sum(l => (int)l["Kusy"]);
-        }
-
-        static System.Data.DataRow Radek(int id) { return Radek("PresunLoto", r => (int)r["ID"] == id); }
-
-        /// <summary>Picks transfer PR1 in FrmFirmaPridelio and runs the test's steps in FrmPresunVydej.</summary>
-        FrmFirmaPridelio Vydej(Action<FrmPresunVydej> kroky)
-        {
-            var f = Otevri(new FrmFirmaPridelio(), nTyp: 2);
-            VDialogu<FrmPresunVydej>(p =>
-            {
-                kroky(p);
-                if (p.DialogResult == DialogResult.None)
-                    p.Close();
-            });
-            Vyber(f, "lstFirma", 0);
-            Klikni(f, "btnOK");
-            return f;
-        }
-
-        static string Formular(Form p)
-        {
-            return string.Join("|", new[] { "tbxCisloZbozi", "tbxPocetKs", "tbxPoziceZ", "tbxPoziceDo" }.Select(n => Text(p, n)));
-        }
+        FrmFirmaPridelio Vydej(Action<FrmPresunVydej> kroky) { return OtevriPresun(2, kroky); }
 
         /// <summary>Source, goods and target scanned as the user does.</summary>
         static void Vydej(Form p, string zdroj, string ean, string cil)
@@ -62,7 +37,7 @@ namespace DevDlgPridelio.Tests
             Assert.That(Zpravy, Is.Empty);
             Assert.That(Kusy(1, 1), Is.EqualTo(6));
             Assert.That(Kusy(1, 3), Is.EqualTo(4));
-            Assert.That((int)Radek(1)["Stav"], Is.EqualTo(1));
+            Assert.That((int)RadekPresunu(1)["Stav"], Is.EqualTo(1));
             Assert.That(dalsi, Is.EqualTo("Z4|3|B2|A1 Zbývá řádků: 2"));
             Assert.That(f.DialogResult, Is.EqualTo(DialogResult.OK));
         }
@@ -84,7 +59,7 @@ namespace DevDlgPridelio.Tests
             Assert.That(zboziPoSpatnemZdroji, Is.False);
             Assert.That(Zpravy, Is.EqualTo(new[] { "Špatná pozice!", "Zboží nesouhlasí.", "Špatná pozice!" }));
             Assert.That(Kusy(1, 1), Is.EqualTo(10));
-            Assert.That((int)Radek(1)["Stav"], Is.EqualTo(0));
+            Assert.That((int)RadekPresunu(1)["Stav"], Is.EqualTo(0));
         }
 
         [Test]
@@ -96,15 +71,15 @@ namespace DevDlgPridelio.Tests
             {
                 Klikni(p, "btnDalsiZbozi");
                 radky[0] = Formular(p);
-                radky[1] = ((int)Radek(1)["TerminalID"]).ToString();
+                radky[1] = ((int)RadekPresunu(1)["TerminalID"]).ToString();
                 Klikni(p, "btnDalsiZbozi");
                 radky[2] = Formular(p);
                 Klikni(p, "btnPrerusit");
                 vysledek = p.DialogResult;
             });
             Assert.That(radky, Is.EqualTo(new[] { "Z4|3|B2|A1", "0", "Z1|4|A1|B1" }));
-            Assert.That((int)Radek(1)["TerminalID"], Is.EqualTo(0));
-            Assert.That((int)Radek(2)["TerminalID"], Is.EqualTo(2));
+            Assert.That((int)RadekPresunu(1)["TerminalID"], Is.EqualTo(0));
+            Assert.That((int)RadekPresunu(2)["TerminalID"], Is.EqualTo(2));
             Assert.That(vysledek, Is.EqualTo(DialogResult.Cancel));
         }
 
@@ -119,7 +94,7 @@ namespace DevDlgPridelio.Tests
                 Klikni(p, "btnDalsiZbozi");
                 radky[1] = Formular(p);
             });
-            Assert.That((int)Radek(1)["Stav"], Is.EqualTo(2));
+            Assert.That((int)RadekPresunu(1)["Stav"], Is.EqualTo(2));
             Assert.That(radky, Is.EqualTo(new[] { "Z4|3|B2|A1", "Z4|3|B2|A1" }));
         }
 
@@ -138,7 +113,7 @@ namespace DevDlgPridelio.Tests
             });
             Assert.That(pozice, Is.EqualTo(new[] { "A2 2", "B2 3" }));
             Assert.That(formular, Is.EqualTo("Z4|3|A2|A1"));
-            Assert.That((int)Radek(3)["PoziceZID"], Is.EqualTo(2));
+            Assert.That((int)RadekPresunu(3)["PoziceZID"], Is.EqualTo(2));
             Assert.That(Zpravy, Is.EqualTo(new[] { "Na pozici není volný kus zboží." }));
         }
 
