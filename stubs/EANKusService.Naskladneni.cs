@@ -33,8 +33,8 @@ namespace CallWebServicesProject.CallWebServices
                 case 2:
                     DataRow cil = PoziceNazev(szPozice);
                     if (cil == null) { nErr = 102; return null; }
-                    if (nKusy > CekaNaNaskladneni(nZboziID)) { nErr = 103; return null; }
                     DataRow nakup = Sklad.Najdi("Nakup", n => (int)n["ZboziID"] == nZboziID);
+                    if (nakup == null || nKusy > (int)nakup["Kusy"]) { nErr = 103; return null; }
                     nakup["Kusy"] = (int)nakup["Kusy"] - nKusy;
                     DataRow nove = Pridej(nZboziID, (int)cil["ID"], nKusy, string.Empty);
                     if ((string)nove["Cislo"] == string.Empty)
