@@ -20,7 +20,7 @@ namespace CallWebServicesProject.CallWebServices
             szMsg = szOut1 = szOut2 = szOut3 = szOut4 = szOut5 = szOut6 = string.Empty;
             dMnozstvi = 0;
             nOut1 = nPoziceZId = nError = 0;
-            DataRow[] radky = Sklad.Vsechny("Hromad", h => (int)h["TerminalID"] == nIDBht && (string)h["Cislo"] == szIdent);
+            DataRow[] radky = RadkyHromad(nIDBht, szIdent);
             DataRow pozice;
             switch (nKrok)
             {
@@ -39,7 +39,7 @@ namespace CallWebServicesProject.CallWebServices
                         .FirstOrDefault(l => (int)l["Kusy"] > Sklad.Vsechny("Hromad", h => (int)h["LotoID"] == (int)l["ID"]).Length);
                     if (loto == null) { nError = 106; return null; }
                     Sklad.Pridej("Hromad", szIdent, nIDBht, zbozi["ID"], loto["ID"], 0);
-                    radky = Sklad.Vsechny("Hromad", h => (int)h["TerminalID"] == nIDBht && (string)h["Cislo"] == szIdent);
+                    radky = RadkyHromad(nIDBht, szIdent);
                     break;
                 case 4:
                     pozice = PoziceNazev(szKod);
@@ -84,10 +84,16 @@ namespace CallWebServicesProject.CallWebServices
             return null;
         }
 
+        /// <summary>The terminal's rows of the move.</summary>
+        static DataRow[] RadkyHromad(int nIDBht, string szIdent)
+        {
+            return Sklad.Vsechny("Hromad", h => (int)h["TerminalID"] == nIDBht && (string)h["Cislo"] == szIdent);
+        }
+
         static DataSet SeznamHromad(int nIDBht, string szIdent)
         {
             return Seznam(new[] { "ID", "Cislo", "Zbozi", "PoziceZ", "PoziceDo" },
-                Sklad.Vsechny("Hromad", h => (int)h["TerminalID"] == nIDBht && (string)h["Cislo"] == szIdent)
+                RadkyHromad(nIDBht, szIdent)
                     .Select(h =>
                     {
                         DataRow loto = LotoID((int)h["LotoID"]), cil = PoziceID((int)h["PoziceDoID"]);
