@@ -80,7 +80,7 @@ namespace CallWebServicesProject.CallWebServices
                 ?? Sklad.Pridej("Obal", nIDTask, szKod, 0);
             if ((int)obal["Uzavren"] == 1) { nErr = 117; return; }
             DataRow vObalu = Sklad.Najdi("ObalZbozi", z => (int)z["ObalID"] == (int)obal["ID"] && (int)z["ZboziID"] == nZboziID)
-                ?? Sklad.T("ObalZbozi").Rows.Add(obal["ID"], nZboziID, 0, 0);
+                ?? Sklad.Pridej("ObalZbozi", obal["ID"], nZboziID, 0, 0);
             vObalu["Kusy"] = (int)vObalu["Kusy"] + 1;
             polozka["Nacteno"] = (int)polozka["Nacteno"] + 1;
             doklad["ObalID"] = obal["ID"];
