@@ -1,8 +1,11 @@
 // The terminal host's part and no more: creates one dialog as the host does, sets its properties
 // from appSettings and the arguments, shows it and prints its DialogResult.
 // Usage: DevDlgPridelio.Example.exe <dialog> [nTyp] [nIDTask]; each line of standard input is a scan.
+// The pickers get their DataSet from the caller: DevDlgPridelio.Example.exe FrmSeznamHD|FrmSeznamZbProVydej <file.xml>.
 using System;
 using System.Configuration;
+using System.Data;
+using System.IO;
 using System.Windows.Forms;
 using CallWebServicesProject;
 using DevDlgPridelio;
@@ -17,6 +20,8 @@ static class Program
             Console.Error.WriteLine("Použití: DevDlgPridelio.Example.exe <dialog> [nTyp] [nIDTask]");
             return 2;
         }
+        if (args[0] == "FrmSeznamHD" || args[0] == "FrmSeznamZbProVydej")
+            return Seznam(args);
         var settings = ConfigurationManager.AppSettings;
         int nTyp = args.Length > 1 ? int.Parse(args[1]) : 0;
         int nIDTask = args.Length > 2 ? int.Parse(args[2]) : 0;
@@ -58,6 +63,27 @@ static class Program
         Set(form, "Service", settings["Sluzba"]);
 
         Console.WriteLine(form.ShowDialog());
+        return 0;
+    }
+
+    /// <summary>The caller's part for a picker: a DataSet read from the XML file named by the second argument.</summary>
+    static int Seznam(string[] args)
+    {
+        if (args.Length < 2)
+        {
+            Console.Error.WriteLine("Použití: DevDlgPridelio.Example.exe " + args[0] + " <soubor.xml>");
+            return 2;
+        }
+        var ds = new DataSet();
+        ds.ReadXml(File.Exists(args[1]) ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, args[1]));
+        if (args[0] == "FrmSeznamHD")
+        {
+            var seznamHD = new FrmSeznamHD { SeznamDH = ds };
+            Console.WriteLine(seznamHD.ShowDialog());
+            Console.WriteLine("HromadnyDokladID: " + seznamHD.HromadnyDokladID);
+        }
+        else
+            Console.WriteLine(new FrmSeznamZbProVydej { SeznamZboziDs = ds }.ShowDialog());
         return 0;
     }
 
