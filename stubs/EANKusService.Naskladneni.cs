@@ -34,7 +34,7 @@ namespace CallWebServicesProject.CallWebServices
                     DataRow cil = PoziceNazev(szPozice);
                     if (cil == null) { nErr = 102; return null; }
                     DataRow nakup = Sklad.Najdi("Nakup", n => (int)n["ZboziID"] == nZboziID);
-                    if (nakup == null || nKusy > (int)nakup["Kusy"]) { nErr = 103; return null; }
+                    if (nakup == null || nKusy <= 0 || nKusy > (int)nakup["Kusy"]) { nErr = 103; return null; }
                     nakup["Kusy"] = (int)nakup["Kusy"] - nKusy;
                     DataRow nove = Pridej(nZboziID, (int)cil["ID"], nKusy, string.Empty);
                     if ((string)nove["Cislo"] == string.Empty)

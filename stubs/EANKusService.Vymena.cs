@@ -67,7 +67,9 @@ namespace CallWebServicesProject.CallWebServices
                         .Select(l => new object[] { l["ID"], ZboziID(nIDZbozi)["Cislo"], l["Cislo"], PoziceID((int)l["PoziceID"])["Nazev"], l["Kusy"] })
                         .Where(r => ((string)r[2]).Contains(szZbozi) || ((string)r[3]).Contains(szZbozi)));
                 case 503:
-                    RadekPresunu(nIDPresunLoto)["Stav"] = 2;
+                    DataRow nenalezena = RadekPresunu(nIDPresunLoto);
+                    if (nenalezena == null) { nErr = 107; return null; }
+                    nenalezena["Stav"] = 2;
                     return null;
                 case (int)BHT_TYPES.VYMENAPRESUN * 100 + (int)VYMENA_PRESUN.VYMENAPRESUN_START_WORKFLOW:
                     if (loto == null) { nErr = 120; return null; }

@@ -78,10 +78,13 @@ namespace DevDlgPridelio.Tests
         }
 
         [Test]
-        public void PrilisMnohoKusuANeznamaPoziceSeOdmitnou()
+        public void PrilisMnohoNeboZaporneKusyANeznamaPoziceSeOdmitnou()
         {
             var f = NactiZbozi("1001");
             Prvek<TextBox>(f, "tbxPocetKs").Text = "6";
+            Fokus(f, "tbxPozice");
+            Skenuj("A1");
+            Prvek<TextBox>(f, "tbxPocetKs").Text = "-3";
             Fokus(f, "tbxPozice");
             Skenuj("A1");
             Prvek<TextBox>(f, "tbxPocetKs").Text = "5";
@@ -89,8 +92,9 @@ namespace DevDlgPridelio.Tests
             Fokus(f, "tbxPozice");
             Skenuj("X9");
 
-            Assert.That(Zpravy, Is.EqualTo(new[] { "Tolik kusů nečeká na naskladnění.", "Neznámá pozice." }));
+            Assert.That(Zpravy, Is.EqualTo(new[] { "Tolik kusů nečeká na naskladnění.", "Tolik kusů nečeká na naskladnění.", "Neznámá pozice." }));
             Assert.That(Ceka(1), Is.EqualTo(5));
+            Assert.That(Kusy(1, 1), Is.EqualTo(10));
         }
 
         [Test]

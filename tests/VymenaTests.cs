@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using NUnit.Framework;
 
@@ -124,6 +125,14 @@ namespace DevDlgPridelio.Tests
             Klikni(f, "btnJinyPresun");
             Assert.That(Text(f, "lblInfo"), Is.EqualTo("Načti přesun"));
             Assert.That(Text(f, "tbxPresun"), Is.Empty);
+
+            // Bez náhrady with the transfer but no goods read: no line to mark, nothing changes.
+            Fokus(f, "tbxPresun");
+            Skenuj("PR1");
+            // Storno closes the list where Bez náhrady fails to.
+            ZmenLoto(f, s => { Klikni(s, "btnBezNahrady"); Klikni(s, "btnStorno"); });
+            Assert.That(Zpravy, Is.EqualTo(new[] { "Opravdu odejít bez náhrady", "Opravdu odejít bez náhrady" }));
+            Assert.That(Enumerable.Range(1, 4).Select(id => (int)RadekPresunu(id)["Stav"]), Is.EqualTo(new[] { 0, 0, 2, 1 }));
         }
     }
 }
