@@ -8,7 +8,7 @@ namespace DevDlgPridelio.Tests
     /// <summary>Job 7: lot exchange with FrmVymenaZbozi, FrmSeznamProZmenu and FrmVymenaPresun.</summary>
     public class VymenaTests : DialogTest
     {
-        static System.Data.DataRow Radek3 { get { return Radek("PresunLoto", r => (int)r["ID"] == 3); } }
+        static System.Data.DataRow Radek3 { get { return RadekPresunu(3); } }
 
         /// <summary>Transfer PR1 and goods 1004 scanned: its line holds lot L3 on B2.</summary>
         FrmVymenaZbozi NactiRadek()
