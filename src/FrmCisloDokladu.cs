@@ -367,8 +367,8 @@ namespace DevDlgPridelio
 							txtCisloDokladu.Focus();
 							CallPrirazeniPridelio(nIDTaskOut.Value, szInfo);
 						}
-						// Unlike the scan path this is not in a finally, so if the service call
-						// throws, the bar stays disabled after the error messages.
+						// If the service call or the child dialog throws, the catch below turns
+						// the bar back on.
 						_scanner.EnableBar();
 					} //pridelio
 				} //enter key
@@ -378,6 +378,7 @@ namespace DevDlgPridelio
 				MessageBox.Show(ex.Message);
 				MessageBox.Show("Není signál. Nelze zpracovat naskenovaný kód.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
 				MessageBox.Show("Zachycena chyba: " + ex.Message, "!!! scanner_OnDone !!!");
+				_scanner.EnableBar();
 			}
 		}
 

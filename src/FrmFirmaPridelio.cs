@@ -373,6 +373,7 @@ namespace DevDlgPridelio
                 presunPrijem.PresunId = _presunId;
 
                 presunPrijem.ShowDialog();
+                presunPrijem.Dispose();
 
                 DialogResult = DialogResult.OK;
             }
@@ -387,6 +388,7 @@ namespace DevDlgPridelio
                 presunVydej.PresunId = _presunId;
 
                 presunVydej.ShowDialog();
+                presunVydej.Dispose();
 
                 DialogResult = DialogResult.OK;
             }

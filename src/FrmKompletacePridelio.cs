@@ -238,12 +238,22 @@ namespace DevDlgPridelio
 
         private void btnUzavriObal_Click(object sender, EventArgs e)
         {
-            UzavriObal();
+            try
+            {
+                UzavriObal();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                var buttons = MessageBoxButtons.OK;
+                var msg = MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", buttons,
+                    MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+            }
         }
 
         /// <summary>
         /// Sends step 3 with an empty code and item id 0, which the service treats as closing the
-        /// package. The returned text and error code are not shown to the user.
+        /// package. An error code is shown as for a scan; the returned text is not shown.
         /// </summary>
         private void UzavriObal()
         {
@@ -285,6 +295,11 @@ namespace DevDlgPridelio
                                                         ref nStorj,
                                                         ref nRadaPOZ,
                                                         ref err);
+            if (err != 0)
+            {
+                _scanner.ErrorBeep();
+                MessageBox.Show(cisChyba.GetErrText(err));
+            }
         }
 
 

@@ -314,6 +314,7 @@ namespace DevDlgPridelio
                         _PoziceID = _frmSeznamPozic.PoziceID;
                         tbxPozice.Text = _frmSeznamPozic.PoziceNazev;
                     }
+                    _frmSeznamPozic.Dispose();
 
                 }
             }

@@ -520,12 +520,14 @@ namespace DevDlgPridelio
           // Code 115 is the one server error that opens a release dialog, using the DataSet
           // returned by the failed confirm call. Step 9 is called only if the user closes that
           // dialog with OK. Any other answer leaves the form locked with only Confirm enabled.
+          // Any other error unlocks the goods steps and the buttons again.
           if (nError == 115)
           {
             FrmErrorPresun frmPresun = new FrmErrorPresun();
             frmPresun.DsSeznam = dsSeznam;
 
             DialogResult result = frmPresun.ShowDialog();
+            frmPresun.Dispose();
 
             if (result == DialogResult.OK)
             {
@@ -552,6 +554,7 @@ namespace DevDlgPridelio
                 tbxPoziceDo.Text = string.Empty;
                 lblInfo.Text = string.Empty;
                 tbxIDPresun.Enabled = true;
+                tbxIDPresun.ReadOnly = false;
                 tbxPoziceZ.Enabled = true;
                 tbxZbozi.Enabled = true;
                 btnKonec.Enabled = true;
@@ -563,7 +566,14 @@ namespace DevDlgPridelio
             }
           }
           else
+          {
+            tbxPoziceZ.Enabled = true;
+            tbxZbozi.Enabled = true;
+            btnKonec.Enabled = true;
+            btnPrehledZb.Enabled = true;
+            btnStorno.Enabled = true;
             tbxZbozi.Focus();
+          }
         }
         else
         {
@@ -573,6 +583,7 @@ namespace DevDlgPridelio
           tbxPoziceDo.Text = string.Empty;
           lblInfo.Text = string.Empty;
           tbxIDPresun.Enabled = true;
+          tbxIDPresun.ReadOnly = false;
           tbxPoziceZ.Enabled = true;
           tbxZbozi.Enabled = true;
           btnKonec.Enabled = true;
@@ -624,8 +635,7 @@ namespace DevDlgPridelio
         else
         {
           // The scanner handler is removed while the goods list is open, so scans made in that
-          // dialog do not reach this form. It is added again only on the normal path. If the calls
-          // after ShowDialog throw, the catch below runs and the handler stays removed.
+          // dialog do not reach this form. It is added again as soon as the list closes.
           this.UnRegisterEventScanner();
           FrmPrehledZbozi frmZb = new FrmPrehledZbozi(eanKusWS);
           {
@@ -637,6 +647,8 @@ namespace DevDlgPridelio
             frmZb.CisloIdent = tbxIDPresun.Text;
           }
           frmZb.ShowDialog();
+          frmZb.Dispose();
+          this.RegisterEventScanner();
 
           // Repeats the move ID step after the list closes, so the total in lblInfo reflects
           // anything changed in that dialog.
@@ -656,8 +668,6 @@ namespace DevDlgPridelio
             lblInfo.Text = szMsg;
             tbxPoziceZ.Focus();
           }
-
-          this.RegisterEventScanner();
         }
       }
       catch (Exception ex)
@@ -707,6 +717,7 @@ namespace DevDlgPridelio
           else
           {
             tbxIDPresun.Enabled = true;
+            tbxIDPresun.ReadOnly = false;
             tbxIDPresun.Focus();
           }
         }

@@ -488,7 +488,8 @@ namespace DevDlgPridelio
 
                 
         /// <summary>
-        /// Mode 3 skips the current move line and resets the form for the next item.
+        /// Mode 3 skips the current move line and resets the form, and the new-position mode, for
+        /// the next item.
         /// </summary>
         private void btnDalsiZbozi_Click(object sender, EventArgs e)
         {
@@ -525,6 +526,7 @@ namespace DevDlgPridelio
                     tbxPocetKs.Text = string.Empty;
                     tbxPoziceZ.Text = string.Empty;
                     tbxPoziceDo.Text = string.Empty;
+                    _bNovaPozice = false;
 
                     // nastaveni fokusu
                     tbxCisloZbozi.Focus();
@@ -633,11 +635,8 @@ namespace DevDlgPridelio
 
                     if (frm.ShowDialog() == DialogResult.OK)
                     {
-                        // The chosen line becomes current before the mode 1 call, so a failing
-                        // call still leaves _lIDPresunLoto pointing at it.
-                        _lIDPresunLoto = frm.PresunLotoId;
-
-
+                        // The chosen line becomes current only once the mode 1 call has loaded
+                        // it, so a failing call leaves the shown line current.
                         // Mode 1 with a line id and an empty code loads that line; unlike a scan,
                         // the item number comes back in cisloZbozi and fills tbxCisloZbozi.
                         eanKusWS.WebServicesEAN.BHT_Presun_Zbozi_EAN_Pridelio(m_nIDUser, m_nIDBht, m_nIDTask,
@@ -655,6 +654,7 @@ namespace DevDlgPridelio
                         }
                         else
                         {
+                            _lIDPresunLoto = frm.PresunLotoId;
                             tbxCisloZbozi.Text = cisloZbozi;
                             tbxPocetKs.Text = Pocet.ToString();
                             tbxPoziceZ.Text = AdresaZ;
@@ -680,6 +680,7 @@ namespace DevDlgPridelio
                             tbxCisloZbozi.Focus();
                         }
                     }
+                    frm.Dispose();
                 }
             }
 
@@ -744,6 +745,7 @@ namespace DevDlgPridelio
                     {
                         tbxPoziceDo.Focus();
                     }
+                    frm.Dispose();
                 }
             }
 

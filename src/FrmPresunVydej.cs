@@ -289,7 +289,7 @@ namespace DevDlgPridelio
                 if (nVysledek != 0 || nVysledek == null)
                 {
                   _scanner.ErrorBeep();
-                    MessageBox.Show(m_cisChyba.GetErrText((int)nVysledek));
+                    MessageBox.Show(m_cisChyba.GetErrText(Convert.ToInt32(nVysledek)));
                 }
                 else
                 {
@@ -372,23 +372,31 @@ namespace DevDlgPridelio
         string szChyba, szCisloZbozi, szPoziceZ, szPoziceDo;
         int? nCisloNahrada = new int?(0), nCisloLoto = new int?(0);
 
-        //posli na cwservice
-        eanKusWS.WebServicesEAN.BHT_PresunVydej_EAN_Pridelio(this.nIDUser, this.nIDBht, this.nIDTask, 5, _lIDPresunLoto, string.Empty, string.Empty, string.Empty, this.PresunId.ToString(), 0, out szChyba, out nCisloNahrada, out nPocetKs, out szCisloZbozi, out szPoziceZ, out szPoziceDo, out nCisloLoto, out nVysledek);
+        try
+        {
+            //posli na cwservice
+            eanKusWS.WebServicesEAN.BHT_PresunVydej_EAN_Pridelio(this.nIDUser, this.nIDBht, this.nIDTask, 5, _lIDPresunLoto, string.Empty, string.Empty, string.Empty, this.PresunId.ToString(), 0, out szChyba, out nCisloNahrada, out nPocetKs, out szCisloZbozi, out szPoziceZ, out szPoziceDo, out nCisloLoto, out nVysledek);
 
-        //error
-        if (nVysledek != 0 || nVysledek == null)
-        {
-          _scanner.ErrorBeep();
-            MessageBox.Show(m_cisChyba.GetErrText(Convert.ToInt32(nVysledek)));
+            //error
+            if (nVysledek != 0 || nVysledek == null)
+            {
+              _scanner.ErrorBeep();
+                MessageBox.Show(m_cisChyba.GetErrText(Convert.ToInt32(nVysledek)));
+            }
+            else
+            {
+                lblInfo.Text = string.Empty;
+                tbxCisloZbozi.Text = string.Empty;
+                tbxPocetKs.Text = string.Empty;
+                tbxPoziceZ.Text = string.Empty;
+                tbxPoziceDo.Text = string.Empty;
+                NactiData();
+            }
         }
-        else
+        catch (Exception ex)
         {
-            lblInfo.Text = string.Empty;
-            tbxCisloZbozi.Text = string.Empty;
-            tbxPocetKs.Text = string.Empty;
-            tbxPoziceZ.Text = string.Empty;
-            tbxPoziceDo.Text = string.Empty;
-            NactiData();
+            System.Windows.Forms.MessageBox.Show(ex.Message);
+            System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat naskenovaný kód.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
         }
     }
 
@@ -403,22 +411,30 @@ namespace DevDlgPridelio
         string szChyba, szCisloZbozi, szPoziceZ, szPoziceDo;
         int? nCisloNahrada = new int?(0), nCisloLoto = new int?(0);
 
-        eanKusWS.WebServicesEAN.BHT_PresunVydej_EAN_Pridelio(this.nIDUser, this.nIDBht, this.nIDTask, 4, _lIDPresunLoto, string.Empty, string.Empty, string.Empty, this.PresunId.ToString(), 0, out szChyba, out nCisloNahrada, out nPocetKs, out szCisloZbozi, out szPoziceZ, out szPoziceDo, out nCisloLoto, out nVysledek);
+        try
+        {
+            eanKusWS.WebServicesEAN.BHT_PresunVydej_EAN_Pridelio(this.nIDUser, this.nIDBht, this.nIDTask, 4, _lIDPresunLoto, string.Empty, string.Empty, string.Empty, this.PresunId.ToString(), 0, out szChyba, out nCisloNahrada, out nPocetKs, out szCisloZbozi, out szPoziceZ, out szPoziceDo, out nCisloLoto, out nVysledek);
 
-        //error
-        if (nVysledek != 0 || nVysledek == null)
-        {
-          _scanner.ErrorBeep();
-            MessageBox.Show(m_cisChyba.GetErrText(Convert.ToInt32(nVysledek)));
+            //error
+            if (nVysledek != 0 || nVysledek == null)
+            {
+              _scanner.ErrorBeep();
+                MessageBox.Show(m_cisChyba.GetErrText(Convert.ToInt32(nVysledek)));
+            }
+            else
+            {
+                lblInfo.Text = string.Empty;
+                tbxCisloZbozi.Text = string.Empty;
+                tbxPocetKs.Text = string.Empty;
+                tbxPoziceZ.Text = string.Empty;
+                tbxPoziceDo.Text = string.Empty;
+                NactiData();
+            }
         }
-        else
+        catch (Exception ex)
         {
-            lblInfo.Text = string.Empty;
-            tbxCisloZbozi.Text = string.Empty;
-            tbxPocetKs.Text = string.Empty;
-            tbxPoziceZ.Text = string.Empty;
-            tbxPoziceDo.Text = string.Empty;
-            NactiData();
+            System.Windows.Forms.MessageBox.Show(ex.Message);
+            System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat naskenovaný kód.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
         }
     }
 
@@ -433,17 +449,25 @@ namespace DevDlgPridelio
         string szChyba, szCisloZbozi, szPoziceZ, szPoziceDo;
         int? nCisloNahrada = new int?(0), nCisloLoto = new int?(0);
 
-        eanKusWS.WebServicesEAN.BHT_PresunVydej_EAN_Pridelio(this.nIDUser, this.nIDBht, this.nIDTask, 6, _lIDPresunLoto, string.Empty, string.Empty, string.Empty, this.PresunId.ToString(), 0, out szChyba, out nCisloNahrada, out nPocetKs, out szCisloZbozi, out szPoziceZ, out szPoziceDo, out nCisloLoto, out nVysledek);
+        try
+        {
+            eanKusWS.WebServicesEAN.BHT_PresunVydej_EAN_Pridelio(this.nIDUser, this.nIDBht, this.nIDTask, 6, _lIDPresunLoto, string.Empty, string.Empty, string.Empty, this.PresunId.ToString(), 0, out szChyba, out nCisloNahrada, out nPocetKs, out szCisloZbozi, out szPoziceZ, out szPoziceDo, out nCisloLoto, out nVysledek);
 
-        //error
-        if (nVysledek != 0 || nVysledek == null)
-        {
-          _scanner.ErrorBeep();
-            MessageBox.Show(m_cisChyba.GetErrText(Convert.ToInt32(nVysledek)));
+            //error
+            if (nVysledek != 0 || nVysledek == null)
+            {
+              _scanner.ErrorBeep();
+                MessageBox.Show(m_cisChyba.GetErrText(Convert.ToInt32(nVysledek)));
+            }
+            else
+            {
+                this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            }
         }
-        else
+        catch (Exception ex)
         {
-            this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            System.Windows.Forms.MessageBox.Show(ex.Message);
+            System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat naskenovaný kód.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
         }
     }
     #endregion Metody stisknuti tlacitek jednotlivych formularu
@@ -551,6 +575,7 @@ namespace DevDlgPridelio
                     tbxPoziceZ.Text = seznamPozicFrm.PoziceNazev;
                     NactiDataProNovouPozici(seznamPozicFrm.PoziceID, seznamPozicFrm.PoziceNazev);
                 }
+                seznamPozicFrm.Dispose();
             }
         }
         catch (Exception ex)

@@ -454,8 +454,8 @@ namespace DevDlgPridelio
 					int iIDOdCen = 0;
 					int iOfflineSync = 0;
 					int nErr = 0;
-					// Reports the finish without replacement. The return value and nErr are not
-					// checked, and the form closes with Cancel anyway.
+					// Reports the finish without replacement. The form closes with Cancel only
+					// when the service takes it; its error is shown and the form stays open.
 					_eanKusWS.WebServicesEAN.BHT_Zmen_Zbozi_Vyskl_Pridelio(nIDUser, nIDBht, nIDTask,
 						5, 3, PresunLotoId, LotoOldId, 0, 0, ZboziSklId,
 						PresunId, string.Empty, string.Empty, string.Empty,
@@ -465,6 +465,12 @@ namespace DevDlgPridelio
 						ref iIDObdobi, ref iOnlyNew, ref iAkceVerze, ref iIsZdrUdaj, ref iIsKusovnik,
 						ref iNeprodejne, ref iIDOdCen, ref iOfflineSync, ref nErr);
 
+					if (nErr != 0)
+					{
+						_scanner.ErrorBeep();
+						MessageBox.Show(_cisChyba.GetErrText(nErr));
+						return;
+					}
 					DialogResult = DialogResult.Cancel;
 					Close();
 				}
@@ -487,7 +493,8 @@ namespace DevDlgPridelio
 			{
 				System.Windows.Forms.ListView.SelectedIndexCollection intSeznam = this.lstSeznamPr.SelectedIndices;
 
-				// Only the first selected row is used.
+				// Only the first selected row is used; with none selected nothing is picked.
+				_VybranyPresunLoto = 0;
 				foreach (object o in intSeznam)
 				{
 					int intIndex = (int)o;
@@ -544,44 +551,55 @@ namespace DevDlgPridelio
 		#region tbxFilter
 		private void tbxFilter_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			// Only Enter with non-empty text reloads. An empty filter leaves the current list as
-			// it is.
-			if (e.KeyChar == '\r' && !String.IsNullOrEmpty(((TextBox)sender).Text))
+			try
 			{
-				string strIDBH_Task_TransferTask = string.Empty;
-				string strVysledek = string.Empty;
-				int idoklStatus = 0;
-				int iIDObdobi = 0;
-				string strStatus = string.Empty;
-				string strRetMessage = string.Empty;
-				string strProvedenoDne = string.Empty;
-				string strProvedenoKym = string.Empty;
-				int idk_result = 0;
-				int iOnlyNew = 0;
-				int iNeprodejne = 0;
-				int iIsZdrUdaj = 0;
-				int iIsKusovnik = 0;
-				int iAkceVerze = 0;
-				int iIDOdCen = 0;
-				int iOfflineSync = 0;
-				int nErr = 0;
-				// The filter text goes in the thirteenth argument, and 0 replaces LotoOldId.
-				DataSet dsLot = _eanKusWS.WebServicesEAN.BHT_Zmen_Zbozi_Vyskl_Pridelio(nIDUser, nIDBht, nIDTask,
-					5, 2, PresunLotoId, 0, 0, 0, ZboziSklId,
-					PresunId, string.Empty, ((TextBox)sender).Text, string.Empty,
-					string.Empty, string.Empty, 0, string.Empty, string.Empty, string.Empty, 0, 0,
-					ref strStatus, ref idk_result, ref idoklStatus, ref strIDBH_Task_TransferTask,
-					ref strVysledek, ref strRetMessage, ref strProvedenoDne, ref strProvedenoKym,
-					ref iIDObdobi, ref iOnlyNew, ref iAkceVerze, ref iIsZdrUdaj, ref iIsKusovnik,
-					ref iNeprodejne, ref iIDOdCen, ref iOfflineSync, ref nErr);
-				
-				if (nErr != 0)
+				// Only Enter with non-empty text reloads. An empty filter leaves the current list as
+				// it is.
+				if (e.KeyChar == '\r' && !String.IsNullOrEmpty(((TextBox)sender).Text))
 				{
-					_scanner.ErrorBeep();
-					MessageBox.Show(_cisChyba.GetErrText(nErr));
+					string strIDBH_Task_TransferTask = string.Empty;
+					string strVysledek = string.Empty;
+					int idoklStatus = 0;
+					int iIDObdobi = 0;
+					string strStatus = string.Empty;
+					string strRetMessage = string.Empty;
+					string strProvedenoDne = string.Empty;
+					string strProvedenoKym = string.Empty;
+					int idk_result = 0;
+					int iOnlyNew = 0;
+					int iNeprodejne = 0;
+					int iIsZdrUdaj = 0;
+					int iIsKusovnik = 0;
+					int iAkceVerze = 0;
+					int iIDOdCen = 0;
+					int iOfflineSync = 0;
+					int nErr = 0;
+					// The filter text goes in the thirteenth argument, and 0 replaces LotoOldId.
+					DataSet dsLot = _eanKusWS.WebServicesEAN.BHT_Zmen_Zbozi_Vyskl_Pridelio(nIDUser, nIDBht, nIDTask,
+						5, 2, PresunLotoId, 0, 0, 0, ZboziSklId,
+						PresunId, string.Empty, ((TextBox)sender).Text, string.Empty,
+						string.Empty, string.Empty, 0, string.Empty, string.Empty, string.Empty, 0, 0,
+						ref strStatus, ref idk_result, ref idoklStatus, ref strIDBH_Task_TransferTask,
+						ref strVysledek, ref strRetMessage, ref strProvedenoDne, ref strProvedenoKym,
+						ref iIDObdobi, ref iOnlyNew, ref iAkceVerze, ref iIsZdrUdaj, ref iIsKusovnik,
+						ref iNeprodejne, ref iIDOdCen, ref iOfflineSync, ref nErr);
+				
+					if (nErr != 0)
+					{
+						_scanner.ErrorBeep();
+						MessageBox.Show(_cisChyba.GetErrText(nErr));
+					}
+					else if (dsLot != null)
+						ReadSeznam(dsLot);
 				}
-				else if (dsLot != null)
-					ReadSeznam(dsLot);
+			}
+			catch (Exception Exc)
+			{
+				MessageBox.Show(Exc.Message);
+				MessageBoxButtons MyButtons = MessageBoxButtons.OK;
+				MessageBox.Show("Nastala chyba v načtení seznamu lot.",
+					"CHYBA", MyButtons, MessageBoxIcon.Warning,
+					MessageBoxDefaultButton.Button2);
 			}
 		}
 		#endregion

@@ -569,6 +569,7 @@ namespace DevDlgPridelio
                     tbxZbozi.Focus();
                 }
             }
+            frmSZ.Dispose();
 
             RegisterEventScanner();          
         }

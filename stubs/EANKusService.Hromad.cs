@@ -10,7 +10,8 @@ namespace CallWebServicesProject.CallWebServices
         /// Step nKrok of the bulk move szIdent on terminal nIDBht: 1 total, 2 source position szKod,
         /// 3 one piece of goods szKod from source position nID, 4 target position szKod, 5 drops the
         /// terminal's rows, 6 list, 7 deletes row nID and lists, 8 moves (115 where reserved pieces
-        /// would move), 9 releases those reservations and moves.
+        /// would move), 9 releases those reservations and moves; 8 and 9 refuse a move with no rows
+        /// (121) as 4 does.
         /// </summary>
         public DataSet BHT_Presun_Zbozi_Hromad(int nIDUser, int nIDBht, int nIDTask, string szKod, int nInt1, int nInt2,
             string szText1, int nKrok, int nTyp, int nID, string szText2, string szIdent, string szPozice, string szText3,
@@ -61,6 +62,7 @@ namespace CallWebServicesProject.CallWebServices
                     return SeznamHromad(nIDBht, szIdent);
                 case 8:
                 case 9:
+                    if (radky.Length == 0) { nError = 121; return null; }
                     var lota = radky.GroupBy(h => (int)h["LotoID"]).Select(g => new { Loto = LotoID(g.Key), Kusy = g.Count(), PoziceDo = (int)g.First()["PoziceDoID"] }).ToList();
                     var rezervovana = lota.Where(l => l.Kusy > (int)l.Loto["Kusy"] - (int)l.Loto["Rezervovano"]).ToList();
                     if (nKrok == 8 && rezervovana.Any())

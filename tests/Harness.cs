@@ -24,6 +24,8 @@ namespace DevDlgPridelio.Tests
         /// <summary>Answers to Yes/No message boxes, in order; Yes when none is left.</summary>
         protected readonly Queue<DialogResult> Odpovedi = new Queue<DialogResult>();
         readonly Dictionary<Type, Action<Form>> _podrizene = new Dictionary<Type, Action<Form>>();
+        /// <summary>Exceptions that escaped a dialog's handler, as they would crash the terminal's program.</summary>
+        readonly List<Exception> _neosetrene = new List<Exception>();
         Timer _timer;
 
         [SetUp]
@@ -34,6 +36,8 @@ namespace DevDlgPridelio.Tests
             Titulky.Clear();
             Odpovedi.Clear();
             _podrizene.Clear();
+            _neosetrene.Clear();
+            Application.ThreadException += Neosetrena;
             _timer = new Timer { Interval = 50 };
             _timer.Tick += Obsluz;
             _timer.Start();
@@ -46,7 +50,11 @@ namespace DevDlgPridelio.Tests
             foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList())
                 f.Close();
             Application.DoEvents();
+            Application.ThreadException -= Neosetrena;
+            Assert.That(_neosetrene, Is.Empty, "neošetřená výjimka");
         }
+
+        void Neosetrena(object sender, System.Threading.ThreadExceptionEventArgs e) { _neosetrene.Add(e.Exception); }
 
         void Obsluz(object sender, EventArgs e)
         {
@@ -62,7 +70,8 @@ namespace DevDlgPridelio.Tests
                 else if (f.Modal && f.Visible && _podrizene.TryGetValue(f.GetType(), out Action<Form> akce))
                 {
                     _podrizene.Remove(f.GetType());
-                    f.BeginInvoke(akce, f);
+                    // A child that an escaped exception leaves open is closed, so the test goes on to report it.
+                    f.BeginInvoke(new Action(() => { try { akce(f); } catch { f.Close(); throw; } }));
                 }
             }
         }
@@ -97,6 +106,15 @@ namespace DevDlgPridelio.Tests
             var ws = new EANKusWebService { IPAdress = "127.0.0.1", ServiceName = "BHTService" };
             ws.InitializeWebService();
             return ws;
+        }
+
+        /// <summary>Runs the steps while the service is out of reach, as on lost signal: each of its calls throws.</summary>
+        protected static void BezSignalu(Action kroky)
+        {
+            System.Data.DataSet sklad = Sklad.Data;
+            Sklad.Data = null;
+            try { kroky(); }
+            finally { Sklad.Data = sklad; }
         }
 
         protected static void Skenuj(string kod)

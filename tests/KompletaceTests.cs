@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using NUnit.Framework;
 
@@ -56,6 +57,18 @@ namespace DevDlgPridelio.Tests
             Assert.That((int)Radek("Obal", o => (string)o["Cislo"] == "BOX1")["Uzavren"], Is.EqualTo(1));
             Assert.That(VObalu("BOX1", 1), Is.EqualTo(1));
             Assert.That(VObalu("BOX2", 1), Is.EqualTo(1));
+        }
+
+        [Test]
+        public void UzavreniObaluUkazeChybuSluzbyIVypadekSignalu()
+        {
+            Snimac.EnableBar();
+            var f = Otevri(new FrmKompletacePridelio(Snimac, SluzbaHostitele()), nIDTask: 99);
+            Klikni(f, "btnUzavriObal");
+            BezSignalu(() => Klikni(f, "btnUzavriObal"));
+
+            Assert.That(Zpravy.First(), Is.EqualTo("Neznámý úkol."));
+            Assert.That(Titulky.Last(), Is.EqualTo("CHYBA SPOJENÍ"));
         }
 
         [Test]

@@ -40,6 +40,7 @@ namespace DevDlgPridelio.Tests
             Assert.That(Text(f, "lblInfo"), Is.EqualTo("Celkem načteného zboží:"));
             Assert.That(Text(f, "tbxIDPresun"), Is.Empty);
             Assert.That(Prvek<TextBox>(f, "tbxIDPresun").Enabled, Is.True);
+            Assert.That(Prvek<TextBox>(f, "tbxIDPresun").ReadOnly, Is.False);
         }
 
         [Test]
@@ -90,6 +91,35 @@ namespace DevDlgPridelio.Tests
             Assert.That(Sklad.T("Hromad").Rows.Count, Is.EqualTo(0));
             Assert.That(Text(f, "lblInfo"), Is.EqualTo("Celkem načteného zboží: 0"));
             Assert.That(Text(f, "tbxIDPresun"), Is.EqualTo("P1"));
+        }
+
+        [Test]
+        public void PoVypadkuSignaluPoPrehleduZboziCteckaDalCte()
+        {
+            var f = Nacti("A1", null, "1001");
+            System.Data.DataSet sklad = Sklad.Data;
+            VDialogu<FrmPrehledZbozi>(p => { Sklad.Data = null; Klikni(p, "btnOK"); });
+            Klikni(f, "btnPrehledZb");
+            Sklad.Data = sklad;
+            Assert.That(Titulky, Does.Contain("CHYBA SPOJENÍ"));
+
+            Fokus(f, "tbxZbozi");
+            Skenuj("1001");
+            Assert.That(Text(f, "lblInfo"), Is.EqualTo("Celkem načteného zboží: 2"));
+        }
+
+        [Test]
+        public void JinaChybaPotvrzeniOdemkneFormular()
+        {
+            var f = Nacti("A1", "B1", "1001");
+            // The service no longer holds the move's rows when the move is confirmed.
+            Sklad.T("Hromad").Clear();
+            Klikni(f, "btnPresun");
+
+            Assert.That(Zpravy, Is.EqualTo(new[] { "Přesun nemá načtené zboží." }));
+            Assert.That(new[] { "tbxZbozi", "btnKonec", "btnStorno" }.Select(n => Prvek<Control>(f, n).Enabled), Is.All.True);
+            Klikni(f, "btnKonec");
+            Assert.That(f.DialogResult, Is.EqualTo(DialogResult.OK));
         }
 
         [Test]

@@ -121,6 +121,54 @@ namespace DevDlgPridelio.Tests
         }
 
         [Test]
+        public void DalsiZboziZrusiNovouPozici()
+        {
+            Prijem(p =>
+            {
+                Skenuj("1001");
+                Skenuj("A1");
+                Klikni(p, "btnNovaPozice");
+                Klikni(p, "btnDalsiZbozi");
+                Skenuj("1001");
+                Skenuj("A1");
+                Skenuj("A2");
+            });
+            Assert.That(Zpravy, Is.EqualTo(new[] { "Špatná pozice!" }));
+            Assert.That(Kusy(1, 2), Is.EqualTo(0));
+            Assert.That((int)RadekPresunu(1)["Stav"], Is.EqualTo(0));
+        }
+
+        [Test]
+        public void VlastniRadekSeVybereAOdmitnutePrevzetiNechaSeznamOtevreny()
+        {
+            DialogResult poOdmitnuti = DialogResult.Cancel, poVlastnim = DialogResult.None;
+            string nacteno = null;
+            Odpovedi.Enqueue(DialogResult.No);
+            Prijem(p =>
+            {
+                Skenuj("1001");
+                VDialogu<FrmSeznamPresunu>(s =>
+                {
+                    Vyber(s, "lstSeznamPr", 0);
+                    Prvek<ListView>(s, "lstSeznamPr").Items[1].Selected = true;
+                    Klikni(s, "btnOK");
+                    poOdmitnuti = s.DialogResult;
+                    Vyber(s, "lstSeznamPr", 0);
+                    Klikni(s, "btnOK");
+                    poVlastnim = s.DialogResult;
+                    if (s.DialogResult == DialogResult.None)
+                        s.Close();
+                });
+                Klikni(p, "btnSeznam");
+                nacteno = Formular(p);
+            });
+            Assert.That(poOdmitnuti, Is.EqualTo(DialogResult.None));
+            Assert.That(poVlastnim, Is.EqualTo(DialogResult.OK));
+            Assert.That(nacteno, Is.EqualTo("Z1|4|A1|B1"));
+            Assert.That((int)RadekPresunu(2)["TerminalID"], Is.EqualTo(2));
+        }
+
+        [Test]
         public void DalsiZboziUvolniRadekAPrerusitUvolniAZavre()
         {
             string poDalsim = null;

@@ -84,6 +84,19 @@ namespace DevDlgPridelio.Tests
         }
 
         [Test]
+        public void BezSignaluTlacitkaUkazouChybuSpojeni()
+        {
+            Vydej(p => BezSignalu(() =>
+            {
+                Klikni(p, "btnNenalezeno");
+                Klikni(p, "btnDalsiZbozi");
+                Klikni(p, "btnPrerusit");
+            }));
+            Assert.That(Titulky.Count(t => t == "CHYBA SPOJENÍ"), Is.EqualTo(3));
+            Assert.That((int)RadekPresunu(1)["Stav"], Is.EqualTo(0));
+        }
+
+        [Test]
         public void NenalezenyRadekUzNeprijde()
         {
             string[] radky = new string[2];

@@ -72,6 +72,20 @@ namespace DevDlgPridelio.Tests
         }
 
         [Test]
+        public void PoVypadkuSignaluPoEnteruCteckaDalCte()
+        {
+            bool otevreno = false;
+            var f = OtevriDoklad();
+            BezSignalu(() => Napis(f, "txtCisloDokladu", "D1"));
+            Assert.That(Titulky, Does.Contain("CHYBA SPOJENÍ"));
+
+            VDialogu<FrmKontrolaPrirazeniPridelio>(k => { otevreno = true; Klikni(k, "butKonec"); });
+            Fokus(f, "txtCisloDokladu");
+            Skenuj("D2");
+            Assert.That(otevreno, Is.True);
+        }
+
+        [Test]
         public void KartonJinehoDokladuSeOdmitneAPrerusitPreruseUkol()
         {
             string boxy = null;

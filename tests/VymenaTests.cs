@@ -108,9 +108,11 @@ namespace DevDlgPridelio.Tests
             {
                 Napis(s, "tbxFilter", "B2");
                 loty = Radky(s, "lstSeznamPr");
+                BezSignalu(() => Napis(s, "tbxFilter", "A2"));
                 Klikni(s, "btnStorno");
             });
             Assert.That(loty, Is.EqualTo(new[] { "3 Z4 L3 B2 3" }));
+            Assert.That(Titulky.Last(), Is.EqualTo("CHYBA"));
         }
 
         [Test]
@@ -131,7 +133,7 @@ namespace DevDlgPridelio.Tests
             Skenuj("PR1");
             // Storno closes the list where Bez náhrady fails to.
             ZmenLoto(f, s => { Klikni(s, "btnBezNahrady"); Klikni(s, "btnStorno"); });
-            Assert.That(Zpravy, Is.EqualTo(new[] { "Opravdu odejít bez náhrady", "Opravdu odejít bez náhrady" }));
+            Assert.That(Zpravy, Is.EqualTo(new[] { "Opravdu odejít bez náhrady", "Opravdu odejít bez náhrady", "Zboží není v přesunu." }));
             Assert.That(Enumerable.Range(1, 4).Select(id => (int)RadekPresunu(id)["Stav"]), Is.EqualTo(new[] { 0, 0, 2, 1 }));
         }
     }
