@@ -142,8 +142,8 @@ namespace DevDlgPridelio
     private void btnOK_Click(object sender, System.EventArgs e)
     {
       // MultiSelect keeps its default of true, so several rows can be selected. Each one is
-      // handled in turn, and PresunLotoId ends on the last row processed. With nothing selected,
-      // or when a takeover is declined, the dialog stays open.
+      // handled in turn, and PresunLotoId ends on the last row processed. With nothing selected
+      // the dialog stays open; a declined takeover never returns OK.
       ListView.SelectedIndexCollection selIndexes = lstSeznamPr.SelectedIndices;
 
       foreach (var what in selIndexes)
@@ -171,8 +171,8 @@ namespace DevDlgPridelio
             }
             else
             {
-              // Declining stops the loop and keeps the dialog open, even where an earlier row
-              // set OK, since PresunLotoId already holds the declined id.
+              // Declining stops the loop and takes back an OK that an earlier row set, since
+              // PresunLotoId already holds the declined id.
               DialogResult = DialogResult.None;
               break;
             }

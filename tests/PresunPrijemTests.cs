@@ -139,7 +139,7 @@ namespace DevDlgPridelio.Tests
         }
 
         [Test]
-        public void VlastniRadekSeVybereAOdmitnutePrevzetiNechaSeznamOtevreny()
+        public void VlastniRadekSeVybereAOdmitnutyNeprevezme()
         {
             DialogResult poOdmitnuti = DialogResult.Cancel, poVlastnim = DialogResult.None;
             string nacteno = null;
