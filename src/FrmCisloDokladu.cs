@@ -28,7 +28,7 @@ namespace DevDlgPridelio
 		private ValidVersion m_ValidVersion;
 		private bool m_bGetNewVersion;
 		private Scanner.InterfaceDevice.IScanner _scanner;
-        private CultureInfo bc;
+        private CultureInfo m_CultureInfo;
 
 		/// <summary>
 		/// Required designer variable.
@@ -107,8 +107,8 @@ namespace DevDlgPridelio
 
         public CultureInfo CultureInfo
         {
-            get { return bc; }
-            set { bc = value; }
+            get { return m_CultureInfo; }
+            set { m_CultureInfo = value; }
         }
 
 		/// <summary>

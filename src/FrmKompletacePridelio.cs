@@ -41,7 +41,7 @@ namespace DevDlgPridelio
         private System.Windows.Forms.Button btnStorno;
         private System.Windows.Forms.TextBox txtObal;
         private System.Windows.Forms.Label lblObal;
-        private CultureInfo f;
+        private CultureInfo m_CultureInfo;
 
         /// <summary>
         /// The scanner and web service are supplied by the caller, which also sets the user,
@@ -88,8 +88,8 @@ namespace DevDlgPridelio
 
         public CultureInfo CultureInfo
         {
-            get { return f; }
-            set { f = value; }
+            get { return m_CultureInfo; }
+            set { m_CultureInfo = value; }
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace DevDlgPridelio
     private IContainer components = null;
     private string _eanStitek = "";
     private string _eanBaleni = "";
-    private CultureInfo i;
+    private CultureInfo m_CultureInfo;
 
     /// <summary>
     /// The service wrapper must be set before InitializeComponent, and the scanner handler is
@@ -430,11 +430,11 @@ namespace DevDlgPridelio
     {
       get
       {
-        return this.i;
+        return this.m_CultureInfo;
       }
       set
       {
-        this.i = value;
+        this.m_CultureInfo = value;
       }
     }
   }

@@ -97,7 +97,7 @@ namespace DevDlgPridelio
     EANKusWebService eanKusWS;
     TerminalWebService terminalWS;    
     private IScanner _scanner;
-    private CultureInfo bd;
+    private CultureInfo m_CultureInfo;
 
     /// <summary>
     /// Only the designer container is disposed here. The scanner is released in the Closed handler.
@@ -259,8 +259,8 @@ namespace DevDlgPridelio
 
     public System.Globalization.CultureInfo CultureInfo
     {
-      get { return this.bd; }
-      set { this.bd = value; }
+      get { return this.m_CultureInfo; }
+      set { this.m_CultureInfo = value; }
     }
     private System.ComponentModel.IContainer components = null;
 

@@ -45,7 +45,7 @@ namespace DevDlgPridelio
         private EANKusWebService eanKusWS;
         private TerminalWebService terminalWS;
         private IScanner _scanner;
-        private CultureInfo g;
+        private CultureInfo m_CultureInfo;
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
@@ -252,8 +252,8 @@ namespace DevDlgPridelio
 
         public CultureInfo CultureInfo
         {
-            get { return g; }
-            set { g = value; }
+            get { return m_CultureInfo; }
+            set { m_CultureInfo = value; }
         }
 
 
