@@ -188,8 +188,8 @@ namespace DevDlgPridelio
 
     private void NastavVelikostFormulare()
     {
-      FullScreen.StartFullScreen((Control) this);
-      FullScreen.ChangeFontOnDialog((Form) this);
+      FullScreen.StartFullScreen(this);
+      FullScreen.ChangeFontOnDialog(this);
     }
 
     /// <summary>
@@ -203,21 +203,21 @@ namespace DevDlgPridelio
       {
         // 999 is kept only if no service call runs, e.g. when neither text box has focus and the
         // scan is ignored.
-        int num1 = 999;
+        int nErr = 999;
         string VystupInfo = "";
         string CisloVytvorTaskP = "";
         string CisloVytvorCinnosti = "";
-        int? PocetPoloz = new int?(0);
+        int? PocetPoloz = 0;
         if (this.txtEANStitek.Focused)
         {
           this.txtEANStitek.Text = e.ScannerCode;
           // Action 2 sends the scanned label as the sixth argument; any non-zero return is an
           // error code resolved through cisChyba.
-          num1 = this.eanKusWS.WebServicesEAN.BHT_Prirazeni_Pridelio(this.nIDUser, this.nIDBht, this.m_nIDTask, string.Empty, string.Empty, e.ScannerCode, 2, 1, ref VystupInfo, ref CisloVytvorTaskP, ref CisloVytvorCinnosti, ref PocetPoloz);
-          if (num1 != 0)
+          nErr = this.eanKusWS.WebServicesEAN.BHT_Prirazeni_Pridelio(this.nIDUser, this.nIDBht, this.m_nIDTask, string.Empty, string.Empty, e.ScannerCode, 2, 1, ref VystupInfo, ref CisloVytvorTaskP, ref CisloVytvorCinnosti, ref PocetPoloz);
+          if (nErr != 0)
           {
             this._scanner.ErrorBeep();
-            MessageBox.Show(this.cisChyba.GetErrText(num1));
+            MessageBox.Show(this.cisChyba.GetErrText(nErr));
             // On failure both fields are cleared and focus goes back to the label box, so the
             // operator restarts from the first scan.
             this.ClearForm();
@@ -309,18 +309,18 @@ namespace DevDlgPridelio
     {
       try
       {
-        int num1 = 999;
+        int nErr = 999;
         string VystupInfo = "";
         string CisloVytvorTaskP = "";
         string CisloVytvorCinnosti = "";
-        int? PocetPoloz = new int?(0);
+        int? PocetPoloz = 0;
         // The label text is passed as the fourth argument here, unlike the scan call, which passes
         // it as the sixth.
-        num1 = this.eanKusWS.WebServicesEAN.BHT_Prirazeni_Pridelio(this.nIDUser, this.nIDBht, this.m_nIDTask, this.txtEANStitek.Text, string.Empty, string.Empty, 3, 1, ref VystupInfo, ref CisloVytvorTaskP, ref CisloVytvorCinnosti, ref PocetPoloz);
-        if (num1 != 0)
+        nErr = this.eanKusWS.WebServicesEAN.BHT_Prirazeni_Pridelio(this.nIDUser, this.nIDBht, this.m_nIDTask, this.txtEANStitek.Text, string.Empty, string.Empty, 3, 1, ref VystupInfo, ref CisloVytvorTaskP, ref CisloVytvorCinnosti, ref PocetPoloz);
+        if (nErr != 0)
         {
           this._scanner.ErrorBeep();
-          MessageBox.Show(this.cisChyba.GetErrText(num1));
+          MessageBox.Show(this.cisChyba.GetErrText(nErr));
         }
         this.DialogResult = DialogResult.OK;
       }
@@ -339,16 +339,16 @@ namespace DevDlgPridelio
     {
       try
       {
-        int num1 = 999;
+        int nErr = 999;
         string VystupInfo = "";
         string CisloVytvorTaskP = "";
         string CisloVytvorCinnosti = "";
-        int? PocetPoloz = new int?(0);
-        num1 = this.eanKusWS.WebServicesEAN.BHT_Prirazeni_Pridelio(this.nIDUser, this.nIDBht, this.m_nIDTask, this.txtEANStitek.Text, string.Empty, string.Empty, 4, 1, ref VystupInfo, ref CisloVytvorTaskP, ref CisloVytvorCinnosti, ref PocetPoloz);
-        if (num1 != 0)
+        int? PocetPoloz = 0;
+        nErr = this.eanKusWS.WebServicesEAN.BHT_Prirazeni_Pridelio(this.nIDUser, this.nIDBht, this.m_nIDTask, this.txtEANStitek.Text, string.Empty, string.Empty, 4, 1, ref VystupInfo, ref CisloVytvorTaskP, ref CisloVytvorCinnosti, ref PocetPoloz);
+        if (nErr != 0)
         {
           this._scanner.ErrorBeep();
-          MessageBox.Show(this.cisChyba.GetErrText(num1));
+          MessageBox.Show(this.cisChyba.GetErrText(nErr));
         }
         this.DialogResult = DialogResult.OK;
       }
@@ -412,13 +412,13 @@ namespace DevDlgPridelio
       this.AutoScroll = true;
       this.ClientSize = new Size(236, 265);
       this.ControlBox = false;
-      this.Controls.Add((Control) this.btnPrerusit);
-      this.Controls.Add((Control) this.label2);
-      this.Controls.Add((Control) this.label1);
-      this.Controls.Add((Control) this.txtEANBaleni);
-      this.Controls.Add((Control) this.txtEANStitek);
-      this.Controls.Add((Control) this.butKonec);
-      this.Controls.Add((Control) this.lblInfo);
+      this.Controls.Add(this.btnPrerusit);
+      this.Controls.Add(this.label2);
+      this.Controls.Add(this.label1);
+      this.Controls.Add(this.txtEANBaleni);
+      this.Controls.Add(this.txtEANStitek);
+      this.Controls.Add(this.butKonec);
+      this.Controls.Add(this.lblInfo);
       this.Name = "FrmKontrolaPrirazeniPridelio";
       this.Text = "Kontrola přiřazení";
       this.Load += new EventHandler(this.FrmKontrolaPrirazeniPridelio_Load);

@@ -274,9 +274,9 @@ namespace DevDlgPridelio
     private void _scanner_Done(object sender, Scanner.InterfaceDevice.ActionReadScannerCodeEventArgs e)
     {
       _scanner.DisableBar();
-        int? nVysledek = new int?(0), nPocetKs = new int?(0);
+        int? nVysledek = 0, nPocetKs = 0;
         string szChyba, szCisloZbozi, szPoziceZ, szPoziceDo;
-        int? nCisloNahrada = new int?(0), nCisloLoto = new int?(0);
+        int? nCisloNahrada = 0, nCisloLoto = 0;
 
         try
         {
@@ -368,9 +368,9 @@ namespace DevDlgPridelio
     /// <param name="e"></param>
     private void btnNenalezeno_Click(object sender, EventArgs e)
     {
-        int? nVysledek = new int?(0), nPocetKs = new int?(0);
+        int? nVysledek = 0, nPocetKs = 0;
         string szChyba, szCisloZbozi, szPoziceZ, szPoziceDo;
-        int? nCisloNahrada = new int?(0), nCisloLoto = new int?(0);
+        int? nCisloNahrada = 0, nCisloLoto = 0;
 
         try
         {
@@ -407,9 +407,9 @@ namespace DevDlgPridelio
     /// <param name="e"></param>
     private void btnDalsiZbozi_Click(object sender, EventArgs e)
     {
-        int? nVysledek = new int?(0), nPocetKs = new int?(0);
+        int? nVysledek = 0, nPocetKs = 0;
         string szChyba, szCisloZbozi, szPoziceZ, szPoziceDo;
-        int? nCisloNahrada = new int?(0), nCisloLoto = new int?(0);
+        int? nCisloNahrada = 0, nCisloLoto = 0;
 
         try
         {
@@ -445,9 +445,9 @@ namespace DevDlgPridelio
     /// <param name="e"></param>
     private void btnPrerusit_Click(object sender, EventArgs e)
     {
-        int? nVysledek = new int?(0), nPocetKs = new int?(0);
+        int? nVysledek = 0, nPocetKs = 0;
         string szChyba, szCisloZbozi, szPoziceZ, szPoziceDo;
-        int? nCisloNahrada = new int?(0), nCisloLoto = new int?(0);
+        int? nCisloNahrada = 0, nCisloLoto = 0;
 
         try
         {
@@ -516,9 +516,9 @@ namespace DevDlgPridelio
       {
         if(e.KeyChar == '\r' && !(string.IsNullOrEmpty(((System.Windows.Forms.TextBox)sender).Text)))
         {
-            int? nVysledek = new int?(0), nPocetKs = new int?(0);
+            int? nVysledek = 0, nPocetKs = 0;
             string szChyba, szCisloZbozi, szPoziceZ, szPoziceDo;
-            int? nCisloNahrada = new int?(0), nCisloLoto = new int?(0);
+            int? nCisloNahrada = 0, nCisloLoto = 0;
 
             eanKusWS.WebServicesEAN.BHT_PresunVydej_EAN_Pridelio(this.nIDUser, this.nIDBht, this.PresunId, 3, _lIDPresunLoto, ((System.Windows.Forms.TextBox)sender).Text, tbxPoziceZ.Text, tbxPoziceDo.Text, _AdresaRelace, System.Convert.ToInt32(tbxPocetKs.Text), out szChyba, out nCisloNahrada, out nPocetKs, out szCisloZbozi, out szPoziceZ, out szPoziceDo, out nCisloLoto, out nVysledek);
 
@@ -554,9 +554,9 @@ namespace DevDlgPridelio
     {
         try
         {
-            int? nVysledek = new int?(0), nPocetKs = new int?(0);
+            int? nVysledek = 0, nPocetKs = 0;
             string szChyba, szCisloZbozi, szPoziceZ, szPoziceDo;
-            int? nCisloNahrada = new int?(0), nCisloLoto = new int?(0);
+            int? nCisloNahrada = 0, nCisloLoto = 0;
 
             var seznamPozic = eanKusWS.WebServicesEAN.BHT_PresunVydej_EAN_Pridelio(this.nIDUser, this.nIDBht, this.PresunId, 7, _lIDPresunLoto, string.Empty, tbxPoziceZ.Text, tbxPoziceDo.Text, _AdresaRelace, this.FirmaPresunId, out szChyba, out nCisloNahrada, out nPocetKs, out szCisloZbozi, out szPoziceZ, out szPoziceDo, out nCisloLoto, out nVysledek);
 
@@ -590,7 +590,7 @@ namespace DevDlgPridelio
     /// </summary>
     public int FirmaPresunId { get; set; }
     public int PresunId { get; set; }
-    public global::System.Globalization.CultureInfo CultureInfo { get; set; }
+    public System.Globalization.CultureInfo CultureInfo { get; set; }
 
     #region Windows Form Designer generated code
     private void InitializeComponent()

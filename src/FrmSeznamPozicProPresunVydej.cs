@@ -75,7 +75,7 @@ namespace DevDlgPridelio {
         {
             try
             {
-                global::System.Windows.Forms.ListViewItem item;
+                ListViewItem item;
                 lstPozice.Items.Clear();
                 m_lstPozice.Clear();
 

@@ -40,8 +40,8 @@ namespace DevDlgPridelio
 
     private void NastavVelikostFormulare()
     {
-      FullScreen.StartFullScreen((Control) this);
-      FullScreen.ChangeFontOnDialog((Form) this);
+      FullScreen.StartFullScreen(this);
+      FullScreen.ChangeFontOnDialog(this);
     }
 
     /// <summary>
@@ -68,7 +68,7 @@ namespace DevDlgPridelio
               {
                 // A DBNull or non-numeric ID throws here; the catch then reports it and the list
                 // is left partly filled.
-                this._lstZbozi.Add((object) Convert.ToInt32(obj));
+                this._lstZbozi.Add(Convert.ToInt32(obj));
                 listViewItem.Text = obj.ToString();
               }
               else if (obj != null)
@@ -148,8 +148,8 @@ namespace DevDlgPridelio
       this.AutoScroll = true;
       this.ClientSize = new Size(234, 263);
       this.ControlBox = false;
-      this.Controls.Add((Control) this.lstSeznamZb);
-      this.Controls.Add((Control) this.btnOK);
+      this.Controls.Add(this.lstSeznamZb);
+      this.Controls.Add(this.btnOK);
       this.Name = "FrmSeznamZbProVydej";
       this.Text = "Seznam zboží";
       this.Load += new EventHandler(this.FrmSeznamZbProVydej_Load);
