@@ -288,7 +288,6 @@ namespace DevDlgPridelio
             try
             {
                 lstFirma.Items.Clear();
-                int index = 0;
                 Cursor.Current = Cursors.WaitCursor;
 
                 // nejaky radek nalezen
@@ -298,10 +297,10 @@ namespace DevDlgPridelio
                     foreach (DataRow row in table.Rows)
                     {
                         // vytvori prvek v listView
-                        int index2 = row.ItemArray.Length;
+                        int iCols = row.ItemArray.Length;
 
                         ListViewItem listViewItem = new ListViewItem();
-                        for (int i = 0; i < index2; i++)
+                        for (int i = 0; i < iCols; i++)
                         {
                             // A DBNull value becomes an empty string here, which Convert.ToInt32
                             // would reject in the selection handler.
@@ -319,8 +318,6 @@ namespace DevDlgPridelio
                         }
                         //prida do listView
                         lstFirma.Items.Add(listViewItem);
-                        // Counted but never read.
-                        index++;
                     }//end for
 
                     //vybrani prvku v ListView

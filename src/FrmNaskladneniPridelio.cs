@@ -152,10 +152,10 @@ namespace DevDlgPridelio
 
                 // zjistíme zda program používá poslední verzi programu
                 m_ValidVersion = new ValidVersion(terminalWS);
-                Assembly sim = Assembly.GetExecutingAssembly();
+                Assembly selfAssembly = Assembly.GetExecutingAssembly();
                 // A result of 1 sets the new-version flag. Only 0 and 3 keep the dialog open, so 1
                 // also closes it with Cancel.
-                int isActual = m_ValidVersion.CheckVersion(sim);
+                int isActual = m_ValidVersion.CheckVersion(selfAssembly);
 
                 if (isActual == 1)
                     m_bGetNewVersion = true;
@@ -201,7 +201,7 @@ namespace DevDlgPridelio
             string poziceText = string.Empty;
             int nPocetNakup = 0;
             int nPocetKusu = 0;
-            int nZboziPocet = 0;
+            int nZboziSklID = 0;
             int nErr = 0;
 
             try
@@ -210,9 +210,9 @@ namespace DevDlgPridelio
                 {
                     tbxCisloZbozi.Text = e.ScannerCode;
                     // Mode 1 returns the purchase quantity, the suggested position, and in
-                    // nZboziPocet the value kept as _ZboziSklID. These outputs are used only when
+                    // nZboziSklID the goods ID kept as _ZboziSklID. These outputs are used only when
                     // nErr is 0.
-                    eanKusWS.WebServicesEAN.BHT_Naskl_EAN_Pridelio(nIDUser, nIDBht, nIDTask, 1, e.ScannerCode, string.Empty, 0, 0, ref infoText, ref nPocetKusu, ref nPocetNakup, ref poziceText, ref nZboziPocet, ref nErr);
+                    eanKusWS.WebServicesEAN.BHT_Naskl_EAN_Pridelio(nIDUser, nIDBht, nIDTask, 1, e.ScannerCode, string.Empty, 0, 0, ref infoText, ref nPocetKusu, ref nPocetNakup, ref poziceText, ref nZboziSklID, ref nErr);
 
                     if (nErr != 0)
                     {
@@ -226,7 +226,7 @@ namespace DevDlgPridelio
                         tbxPozice.Text = poziceText;
                         lblInfo.Text = infoText;
                         // Kept for the confirmation (mode 2) and for the position list (mode 3).
-                        _ZboziSklID = nZboziPocet;
+                        _ZboziSklID = nZboziSklID;
                     }
                 }
                 else if (tbxPozice.Focused)
@@ -234,7 +234,7 @@ namespace DevDlgPridelio
                     // The scanned position must equal the box text exactly, including case.
                     // Whatever the box holds, whether suggested or picked from the list, is what
                     // gets confirmed.
-                    if ((tbxPozice.Text != e.ScannerCode))
+                    if (tbxPozice.Text != e.ScannerCode)
                     {
                         MessageBox.Show("Špatná pozice!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                         tbxPozice.Focus();
@@ -244,7 +244,7 @@ namespace DevDlgPridelio
                     {
                         // An empty or non-numeric quantity throws here and ends in the catch
                         // below, which shows the no-signal message.
-                        eanKusWS.WebServicesEAN.BHT_Naskl_EAN_Pridelio(nIDUser, nIDBht, nIDTask, 2, tbxCisloZbozi.Text, e.ScannerCode, Convert.ToInt32(tbxPocetKs.Text), _ZboziSklID, ref infoText, ref nPocetKusu, ref nPocetNakup, ref poziceText, ref nZboziPocet, ref nErr);
+                        eanKusWS.WebServicesEAN.BHT_Naskl_EAN_Pridelio(nIDUser, nIDBht, nIDTask, 2, tbxCisloZbozi.Text, e.ScannerCode, Convert.ToInt32(tbxPocetKs.Text), _ZboziSklID, ref infoText, ref nPocetKusu, ref nPocetNakup, ref poziceText, ref nZboziSklID, ref nErr);
 
                         if (nErr != 0)
                         {
@@ -257,7 +257,7 @@ namespace DevDlgPridelio
                             tbxCisloZbozi.Text = string.Empty;
                             tbxPocetKs.Text = string.Empty;
                             tbxPozice.Text = string.Empty;
-                            lblInfo.Text = string.Empty; ;
+                            lblInfo.Text = string.Empty;
 
                             // Fields are cleared and focus returns to the item code box so the
                             // next scan is read as a new item code.
@@ -287,12 +287,12 @@ namespace DevDlgPridelio
             {
                 int nPocetNakup = 0;
                 int nPocetKusu = 0;
-                int nZboziPocet = 0;
+                int nZboziSklID = 0;
                 int nErr = 0;
 
                 // Mode 3 returns the positions as a DataSet. It passes _ZboziSklID from the last
                 // successful lookup, which is 0 before any lookup.
-                DataSet dsPozice = eanKusWS.WebServicesEAN.BHT_Naskl_EAN_Pridelio(nIDUser, nIDBht, nIDTask, 3, string.Empty, string.Empty, 0, _ZboziSklID, ref infoText, ref nPocetKusu, ref nPocetNakup, ref poziceText, ref nZboziPocet, ref nErr);
+                DataSet dsPozice = eanKusWS.WebServicesEAN.BHT_Naskl_EAN_Pridelio(nIDUser, nIDBht, nIDTask, 3, string.Empty, string.Empty, 0, _ZboziSklID, ref infoText, ref nPocetKusu, ref nPocetNakup, ref poziceText, ref nZboziSklID, ref nErr);
 
                 if (nErr != 0)
                 {
@@ -343,10 +343,10 @@ namespace DevDlgPridelio
                 {
                     int nPocetNakup = 0;
                     int nPocetKusu = 0;
-                    int nZboziPocet = 0;
+                    int nZboziSklID = 0;
                     int nErr = 0;
 
-                    eanKusWS.WebServicesEAN.BHT_Naskl_EAN_Pridelio(nIDUser, nIDBht, nIDTask, 1, tbxCisloZbozi.Text, string.Empty, 0, 0, ref infoText, ref nPocetKusu, ref nPocetNakup, ref poziceText, ref nZboziPocet, ref nErr);
+                    eanKusWS.WebServicesEAN.BHT_Naskl_EAN_Pridelio(nIDUser, nIDBht, nIDTask, 1, tbxCisloZbozi.Text, string.Empty, 0, 0, ref infoText, ref nPocetKusu, ref nPocetNakup, ref poziceText, ref nZboziSklID, ref nErr);
 
                     if (nErr != 0)
                     {
@@ -359,7 +359,7 @@ namespace DevDlgPridelio
                         tbxPocetKs.Text = nPocetNakup.ToString();
                         tbxPozice.Text = poziceText;
                         lblInfo.Text = infoText;
-                        _ZboziSklID = nZboziPocet;
+                        _ZboziSklID = nZboziSklID;
                         // Unlike the scan path, this moves focus to the position box so the next
                         // scan confirms the position.
                         tbxPozice.Focus();

@@ -315,13 +315,13 @@ namespace DevDlgPridelio
 
         m_ValidVersion = new DevTerminal.Library.ValidVersion(terminalWS);
 
-        Assembly thisExe;
-        thisExe = System.Reflection.Assembly.GetExecutingAssembly();
+        Assembly selfAssembly;
+        selfAssembly = System.Reflection.Assembly.GetExecutingAssembly();
 
         // Checks the running assembly against the server. Results 0 and 3 let the dialog open.
         // Result 1 sets m_bGetNewVersion and then still closes the dialog, because 1 is neither 0
         // nor 3.
-        int nOdpoved = m_ValidVersion.CheckVersion(thisExe);
+        int nOdpoved = m_ValidVersion.CheckVersion(selfAssembly);
         if (nOdpoved == 1)
           m_bGetNewVersion = true;
         if (!(nOdpoved == 0 || nOdpoved == 3))

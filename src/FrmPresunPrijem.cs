@@ -735,7 +735,6 @@ namespace DevDlgPridelio
 
                     if (frm.ShowDialog() == DialogResult.OK)
                     {
-                        var pozice_id = frm.PoziceID;
                         // The picked name must then be confirmed by scanning or Enter; in normal
                         // mode a scan must match this name.
                         tbxPoziceDo.Text = frm.PoziceNazev;

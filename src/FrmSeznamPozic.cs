@@ -127,7 +127,7 @@ namespace DevDlgPridelio
 		private bool ReadPozice(DataSet dsPozice)
 		{
 			bool		bRetval;
-			int			i,pocetRadku;
+			int			i,pocetSloupcu;
 			
 			try 
 			{
@@ -144,9 +144,9 @@ namespace DevDlgPridelio
 					// Loop through the data
 					foreach( DataRow row in tblPozice.Rows)
 					{	
-						pocetRadku=row.ItemArray.Length;
+						pocetSloupcu=row.ItemArray.Length;
 						ListViewItem Radek = new ListViewItem();
-						for( i=0; i<pocetRadku; i++)
+						for( i=0; i<pocetSloupcu; i++)
 						{
 							cell=row[i];
 							if(i==0)

@@ -146,16 +146,16 @@ namespace DevDlgPridelio
       // the dialog stays open; a declined takeover never returns OK.
       ListView.SelectedIndexCollection selIndexes = lstSeznamPr.SelectedIndices;
 
-      foreach (var what in selIndexes)
+      foreach (var selIndex in selIndexes)
       {
-        int index = (int) what; //index selected listview index
+        int index = (int) selIndex; //index selected listview index
         PresunLotoId = (int)m_lstSeznam[index]; //id where listview index value is on m_lstSeznam
         // Subitem 6 is the zero-width CisTerminalID column, so the table's seventh column must
         // hold the handling terminal's id. A value of 0 means no terminal has the move.
-        var iId = Convert.ToInt32(lstSeznamPr.Items[index].SubItems[6].Text);
-        if (iId != 0)
+        var iCisTerminalID = Convert.ToInt32(lstSeznamPr.Items[index].SubItems[6].Text);
+        if (iCisTerminalID != 0)
         {
-          if (iId != TerminalId)
+          if (iCisTerminalID != TerminalId)
           {
             var buttons = MessageBoxButtons.YesNo;
             const string caption = "Přesun";

@@ -315,9 +315,9 @@ namespace DevDlgPridelio
                 eanKusWS.InitializeWebService();
 
                 m_ValidVersion = new DevTerminal.Library.ValidVersion(terminalWS);
-                Assembly aConCurrent = System.Reflection.Assembly.GetExecutingAssembly();
+                Assembly selfAssembly = System.Reflection.Assembly.GetExecutingAssembly();
 
-                int nWantNewVersion = m_ValidVersion.CheckVersion(aConCurrent);
+                int nWantNewVersion = m_ValidVersion.CheckVersion(selfAssembly);
                 
 
                 if (nWantNewVersion == 1)

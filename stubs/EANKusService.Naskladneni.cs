@@ -13,7 +13,7 @@ namespace CallWebServicesProject.CallWebServices
         /// </summary>
         public DataSet BHT_Naskl_EAN_Pridelio(int nIDUser, int nIDBht, int nIDTask, int nRezim, string szEAN, string szPozice,
             int nKusy, int nZboziID, ref string szInfo, ref int nPocetKusu, ref int nPocetNakup, ref string szPozice1,
-            ref int nZboziPocet, ref int nErr)
+            ref int nZboziSklID, ref int nErr)
         {
             nErr = 0;
             switch (nRezim)
@@ -27,7 +27,7 @@ namespace CallWebServicesProject.CallWebServices
                     DataRow pozice = loto != null ? PoziceID((int)loto["PoziceID"])
                         : Sklad.Najdi("Pozice", p => !Sklad.Vsechny("Loto", l => (int)l["PoziceID"] == (int)p["ID"] && (int)l["Kusy"] > 0).Any());
                     szPozice1 = pozice == null ? string.Empty : (string)pozice["Nazev"];
-                    nZboziPocet = id;
+                    nZboziSklID = id;
                     szInfo = Popis(zbozi);
                     return null;
                 case 2:
