@@ -4,7 +4,7 @@ using NUnit.Framework;
 
 namespace DevDlgPridelio.Tests
 {
-    /// <summary>Job 9: packing with FrmKompletacePridelio, opened with the host's scanner and service.</summary>
+    /// <summary>Packing with FrmKompletacePridelio, opened with the host's scanner and service.</summary>
     public class KompletaceTests : DialogTest
     {
         static FrmKompletacePridelio OtevriKompletaci()

@@ -3,7 +3,7 @@ using NUnit.Framework;
 
 namespace DevDlgPridelio.Tests
 {
-    /// <summary>Job 8: receipt check with FrmKontrolaPrijem, opened with the host's scanner and service.</summary>
+    /// <summary>Receipt check with FrmKontrolaPrijem, opened with the host's scanner and service.</summary>
     public class KontrolaPrijemTests : DialogTest
     {
         static int Stav() { return (int)Radek("Doklad", d => (int)d["ID"] == 3)["Stav"]; }

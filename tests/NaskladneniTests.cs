@@ -5,7 +5,7 @@ using NUnit.Framework;
 
 namespace DevDlgPridelio.Tests
 {
-    /// <summary>Job 3: stocking with FrmNaskladneniPridelio and FrmSeznamPozic.</summary>
+    /// <summary>Stocking with FrmNaskladneniPridelio and FrmSeznamPozic.</summary>
     public class NaskladneniTests : DialogTest
     {
         static int Ceka(int zboziId) { return (int)Radek("Nakup", n => (int)n["ZboziID"] == zboziId)["Kusy"]; }

@@ -5,7 +5,7 @@ using NUnit.Framework;
 
 namespace DevDlgPridelio.Tests
 {
-    /// <summary>Job 4: bulk move with FrmPreskladneni, FrmPrehledZbozi and FrmErrorPresun.</summary>
+    /// <summary>Bulk move with FrmPreskladneni, FrmPrehledZbozi and FrmErrorPresun.</summary>
     public class PreskladneniTests : DialogTest
     {
         /// <summary>Move P1: source position, the goods scanned one piece at a time, then the target.</summary>

@@ -6,7 +6,7 @@ using NUnit.Framework;
 
 namespace DevDlgPridelio.Tests
 {
-    /// <summary>Job 5: receiving a transfer with FrmFirmaPridelio (nTyp 1), FrmPresunPrijem, FrmSeznamPresunu and FrmSeznamPozic.</summary>
+    /// <summary>Receiving a transfer with FrmFirmaPridelio (nTyp 1), FrmPresunPrijem, FrmSeznamPresunu and FrmSeznamPozic.</summary>
     public class PresunPrijemTests : DialogTest
     {
         FrmFirmaPridelio Prijem(Action<FrmPresunPrijem> kroky)

@@ -6,7 +6,7 @@ using NUnit.Framework;
 
 namespace DevDlgPridelio.Tests
 {
-    /// <summary>Job 6: issuing a transfer with FrmFirmaPridelio (nTyp 2), FrmPresunVydej and FrmSeznamPozicProPresunVydej.</summary>
+    /// <summary>Issuing a transfer with FrmFirmaPridelio (nTyp 2), FrmPresunVydej and FrmSeznamPozicProPresunVydej.</summary>
     public class PresunVydejTests : DialogTest
     {
         FrmFirmaPridelio Vydej(Action<FrmPresunVydej> kroky) { return OtevriPresun(2, kroky); }

@@ -3,7 +3,7 @@ using NUnit.Framework;
 
 namespace DevDlgPridelio.Tests
 {
-    /// <summary>Job 2: carton assignment with FrmCisloDokladu (nTyp 2) and FrmKontrolaPrirazeniPridelio.</summary>
+    /// <summary>Carton assignment with FrmCisloDokladu (nTyp 2) and FrmKontrolaPrirazeniPridelio.</summary>
     public class PrirazeniTests : DialogTest
     {
         static int Stav(int dokladId) { return (int)Radek("Doklad", d => (int)d["ID"] == dokladId)["Stav"]; }

@@ -4,7 +4,7 @@ using NUnit.Framework;
 
 namespace DevDlgPridelio.Tests
 {
-    /// <summary>Job 10: the pickers FrmSeznamHD and FrmSeznamZbProVydej, given a DataSet by their caller.</summary>
+    /// <summary>The pickers FrmSeznamHD and FrmSeznamZbProVydej, given a DataSet by their caller.</summary>
     public class SeznamyTests : DialogTest
     {
         static DataSet Tabulka(params object[][] radky)

@@ -4,7 +4,7 @@ using NUnit.Framework;
 
 namespace DevDlgPridelio.Tests
 {
-    /// <summary>Job 1: the dialog starts only with a version the terminal service lets through.</summary>
+    /// <summary>The dialog starts only with a version the terminal service lets through.</summary>
     public class VerzeTests : DialogTest
     {
         static void Registruj(string verze)

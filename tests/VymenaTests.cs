@@ -5,7 +5,7 @@ using NUnit.Framework;
 
 namespace DevDlgPridelio.Tests
 {
-    /// <summary>Job 7: lot exchange with FrmVymenaZbozi, FrmSeznamProZmenu and FrmVymenaPresun.</summary>
+    /// <summary>Lot exchange with FrmVymenaZbozi, FrmSeznamProZmenu and FrmVymenaPresun.</summary>
     public class VymenaTests : DialogTest
     {
         static System.Data.DataRow Radek3 { get { return RadekPresunu(3); } }
